@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace naichilab
+{
+    public class HomeSceneManager : BackgroundSceneManagerBase
+    {
+        protected override Scenes GetCurrentScene()
+        {
+            return Scenes.Background_Home;
+        }
+    }
+}

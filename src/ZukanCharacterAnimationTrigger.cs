@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace naichilab
+{
+    public class ZukanCharacterAnimationTrigger : MonoBehaviour
+    {
+
+        [SerializeField]
+        private CharacterAnimatorControllerManager m;
+
+        public void StartAnim()
+        {
+            m.StartAnim();
+        }
+    }
+}
