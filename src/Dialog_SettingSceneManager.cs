@@ -57,6 +57,7 @@ namespace naichilab
             if (tapCount == COUNT - 1)
             {
                 GameManager.Instance.SaveData.PossessionOrb(1000000);
+                GameManager.Instance.SaveData.ForceDebug = true;
                 GameManager.Instance.MessageWindowManager.Write("ちーと 100まん おーぶ ふよ しました。きょうせい でばっぐもーど オン。");
                 tapCount = 0;
             }

@@ -289,7 +289,7 @@ namespace naichilab
                 GameManager.Instance.SceneSwitcher.ChangeWindow(Windows.Field);
 
                 //進化ステージ30直後にレビューリクエストを飛ばす
-                if (GameManager.Instance.SaveData.ReviewStatus() == ReviewStatus.none && afterCharacterSO.Stage == CharacterGrowthStage.c30_Shonen)
+                if (GameManager.Instance.SaveData.ReviewStatus() == ReviewStatus.None && afterCharacterSO.Stage == CharacterGrowthStage.c30_Shonen)
                 {
                     GameManager.Instance.SceneSwitcher.ShowDialog(Dialogs.Review);
                 }

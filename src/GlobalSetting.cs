@@ -2,25 +2,6 @@ using UnityEngine;
 
 namespace naichilab
 {
-    interface IGlobalSetting
-    {
-        float GetOrbGenerateTotalSeconds();
-        float GetOrbGenerateIntervalSeconds();
-        float GetNonActiveOrbGenerateIntervalSeconds();
-
-        int GetStandardOrbMaxNumber();
-        int GetOrbBonus_FieldChange();
-        int GetOrbBonus_Event();
-        int GetOrbBonus_Reward();
-
-        float GetFieldChangeIntervalSeconds();
-        float GetEventLifetimeSeconds();
-        float GetEventRaiseIntervalSeconds();
-
-        float BGMVolume { get; }
-        float SEVolume { get; }
-    }
-
     public class GlobalSetting : MonoBehaviour, IGlobalSetting
     {
         IGlobalSetting Setting

@@ -1,0 +1,230 @@
+// The player's engine side: starts the first scene, advances game time frame by frame at 60 frames
+// a second, feeds the mouse, clicks buttons, and reports what is on screen. No game rule lives here.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using naichilab;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public class Player
+    {
+        public const float FrameTime = 1f / 60f;
+
+        public bool Quit { get; private set; }
+
+        /// <summary>A fresh engine; prefsFile, when given, becomes PLAYERPREFS_FILE.</summary>
+        public Player(string prefsFile = null)
+        {
+            if (prefsFile != null)
+            {
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
+            }
+            SceneManager.SceneBuilder = SceneBuilders.Build;
+            Engine.Reset();
+        }
+
+        /// <summary>Plays Common, or a debug scene beside it as the editor's Play button would.</summary>
+        public void Start(string scene = null)
+        {
+            SceneManager.LoadScene("Common", LoadSceneMode.Additive);
+            if (!string.IsNullOrEmpty(scene))
+            {
+                SceneManager.LoadScene(scene, LoadSceneMode.Additive);
+            }
+            Frame();
+        }
+
+        public void Frame()
+        {
+            Engine.Frame(FrameTime);
+        }
+
+        public void Wait(float seconds)
+        {
+            int frames = Math.Max(1, (int)Math.Round(seconds / FrameTime));
+            for (int i = 0; i < frames; i++)
+            {
+                Frame();
+            }
+        }
+
+        public void Hold(float x, float y, float seconds)
+        {
+            Input.SetMouse(new Vector3(x, y, 0), true);
+            Wait(seconds);
+            Input.SetMouse(new Vector3(x, y, 0), false);
+            Frame();
+        }
+
+        public void Tap(float x, float y)
+        {
+            Hold(x, y, 0.1f);
+        }
+
+        /// <summary>Clicks the active button of that name in a loaded scene.</summary>
+        public bool Click(string name)
+        {
+            Button b = Find<Button>(name, o => o.gameObject.activeInHierarchy && o.enabled && o.interactable);
+            if (b == null)
+            {
+                return false;
+            }
+            b.Click();
+            Frame();
+            return true;
+        }
+
+        public bool Toggle(string name)
+        {
+            Toggle t = Find<Toggle>(name, o => o.gameObject.activeInHierarchy && o.interactable);
+            if (t == null)
+            {
+                return false;
+            }
+            t.isOn = !t.isOn;
+            Frame();
+            return true;
+        }
+
+        public bool Type(string name, string text)
+        {
+            TMP_InputField f = Find<TMP_InputField>(name, o => o.gameObject.activeInHierarchy);
+            if (f == null)
+            {
+                return false;
+            }
+            f.text = text;
+            Frame();
+            return true;
+        }
+
+        public void Pause(bool paused)
+        {
+            Engine.ApplicationPause(paused);
+            Frame();
+        }
+
+        public static T Find<T>(string name, Func<T, bool> usable = null) where T : Component
+        {
+            return Engine.AllObjects()
+                .Where(g => g.name == name)
+                .Select(g => g.GetComponent<T>())
+                .FirstOrDefault(c => c != null && (usable == null || usable(c)));
+        }
+
+        /// <summary>Runs one command line and returns what it reports.</summary>
+        public string Run(string line)
+        {
+            string[] a = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            Func<int, float> num = i => float.Parse(a[i], CultureInfo.InvariantCulture);
+            try
+            {
+                switch (a[0])
+                {
+                    case "wait":
+                        Wait(num(1));
+                        return null;
+                    case "tap":
+                        Tap(num(1), num(2));
+                        return null;
+                    case "hold":
+                        a = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                        Hold(num(1), num(2), num(3));
+                        return null;
+                    case "click":
+                        return Click(line.Substring(6).Trim()) ? null : "no usable button " + line.Substring(6).Trim();
+                    case "toggle":
+                        return Toggle(line.Substring(7).Trim()) ? null : "no usable toggle " + line.Substring(7).Trim();
+                    case "type":
+                        return Type(a[1], a.Length > 2 ? a[2] : "") ? null : "no input field " + a[1];
+                    case "pause":
+                        Pause(true);
+                        return null;
+                    case "resume":
+                        Pause(false);
+                        return null;
+                    case "state":
+                        return State();
+                    case "quit":
+                        Engine.ApplicationQuit();
+                        Quit = true;
+                        return "bye";
+                    default:
+                        return "unknown command " + a[0];
+                }
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentOutOfRangeException)
+            {
+                return "bad command: " + line;
+            }
+        }
+
+        /// <summary>Whether a UI object lies on the screen: active, and no panel moved it off sideways.</summary>
+        public static bool OnScreen(Component c)
+        {
+            if (!c.gameObject.activeInHierarchy)
+            {
+                return false;
+            }
+            float x = 0;
+            for (Transform t = c.transform; t != null; t = t.parent)
+            {
+                var rt = t as RectTransform;
+                if (rt != null)
+                {
+                    x += rt.anchoredPosition.x;
+                }
+            }
+            return Math.Abs(x) < Screen.width;
+        }
+
+        public string State()
+        {
+            var sb = new StringBuilder();
+            var gm = GameManager.Instance;
+            var scenes = Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name);
+            sb.AppendLine("time: " + Time.time.ToString("0.00", CultureInfo.InvariantCulture));
+            sb.AppendLine("scenes: " + string.Join(", ", scenes));
+            if (gm != null)
+            {
+                sb.AppendLine("window: " + gm.SceneSwitcher.GetCurrentWindow());
+                sb.AppendLine("dialogs: " + string.Join(", ", gm.SceneSwitcher.GetCurrentDialogs()));
+                sb.AppendLine("field: " + gm.SaveData.LastSelectedField());
+                sb.AppendLine("orbs owned: " + gm.SaveData.PossessionOrb());
+                CharacterScriptableObject c = gm.CharacterScriptableObjectManager.GetCurrentCharacter();
+                sb.AppendLine("character: " + gm.SaveData.CharacterId() + (c != null ? " " + c.GetCharacterName() : ""));
+            }
+            var objects = Engine.AllObjects().ToList();
+            foreach (AudioSource s in objects.SelectMany(o => o.GetComponents<AudioSource>()))
+            {
+                sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "audio {0}: {1} {2} volume {3:0.00}",
+                    s.gameObject.name, s.clip != null ? s.clip.name : "-", s.isPlaying ? "playing" : "stopped", s.volume));
+            }
+            foreach (TextMeshProUGUI t in objects.Select(o => o.GetComponent<TextMeshProUGUI>()).Where(t => t != null && t.enabled && OnScreen(t) && !string.IsNullOrEmpty(t.text)))
+            {
+                sb.AppendLine("text " + t.gameObject.name + ": " + t.text.Replace("\n", " / "));
+            }
+            Camera cam = Camera.main;
+            foreach (Character ch in objects.Select(o => o.GetComponent<Character>()).Where(c => c != null && c.gameObject.activeInHierarchy))
+            {
+                Vector3 p = cam != null ? cam.WorldToScreenPoint(ch.transform.position) : ch.transform.position;
+                sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "boy at {0:0} {1:0}", p.x, p.y));
+            }
+            foreach (Orb o in objects.Select(o => o.GetComponent<Orb>()).Where(o => o != null && o.gameObject.activeInHierarchy))
+            {
+                Vector3 p = cam != null ? cam.WorldToScreenPoint(o.transform.position) : o.transform.position;
+                sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "orb at {0:0} {1:0}", p.x, p.y));
+            }
+            var buttons = objects.Select(o => o.GetComponent<Button>()).Where(b => b != null && b.enabled && b.interactable && OnScreen(b)).Select(b => b.gameObject.name);
+            sb.Append("buttons: " + string.Join(", ", buttons));
+            return sb.ToString();
+        }
+    }
+}
