@@ -71,12 +71,12 @@ namespace Host
         /// <summary>Clicks the active button of that name in a loaded scene.</summary>
         public bool Click(string name)
         {
-            Button b = Find<Button>(name, o => o.gameObject.activeInHierarchy && o.enabled && o.interactable);
+            Button b = Find<Button>(name, o => OnScreen(o) && o.enabled && o.interactable);
             if (b == null)
             {
                 return false;
             }
-            b.Click();
+            Guard(() => b.Click());
             Frame();
             return true;
         }
@@ -88,7 +88,7 @@ namespace Host
             {
                 return false;
             }
-            t.isOn = !t.isOn;
+            Guard(() => t.isOn = !t.isOn);
             Frame();
             return true;
         }
@@ -100,9 +100,23 @@ namespace Host
             {
                 return false;
             }
-            f.text = text;
+            Guard(() => f.text = text);
             Frame();
             return true;
+        }
+
+        /// <summary>Like the engine's event system, an exception in a handler is logged and play goes on.</summary>
+        static void Guard(Action input)
+        {
+            try
+            {
+                input();
+            }
+            catch (Exception e)
+            {
+                Engine.Exceptions.Add(e);
+                Debug.LogError(e);
+            }
         }
 
         public void Pause(bool paused)
@@ -204,8 +218,9 @@ namespace Host
             var objects = Engine.AllObjects().ToList();
             foreach (AudioSource s in objects.SelectMany(o => o.GetComponents<AudioSource>()))
             {
-                sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "audio {0}: {1} {2} volume {3:0.00}",
-                    s.gameObject.name, s.clip != null ? s.clip.name : "-", s.isPlaying ? "playing" : "stopped", s.volume));
+                sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "audio {0}: {1} {2} volume {3:0.00}{4}",
+                    s.gameObject.name, s.clip != null ? s.clip.name : "-", s.isPlaying ? "playing" : "stopped", s.volume,
+                    s.LastOneShot != null ? ", last sound " + s.LastOneShot.name : ""));
             }
             foreach (TextMeshProUGUI t in objects.Select(o => o.GetComponent<TextMeshProUGUI>()).Where(t => t != null && t.enabled && OnScreen(t) && !string.IsNullOrEmpty(t.text)))
             {
@@ -223,6 +238,10 @@ namespace Host
                 sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "orb at {0:0} {1:0}", p.x, p.y));
             }
             var buttons = objects.Select(o => o.GetComponent<Button>()).Where(b => b != null && b.enabled && b.interactable && OnScreen(b)).Select(b => b.gameObject.name);
+            foreach (Toggle t in objects.Select(o => o.GetComponent<Toggle>()).Where(t => t != null && OnScreen(t)))
+            {
+                sb.AppendLine("toggle " + t.gameObject.name + ": " + (t.isOn ? "on" : "off"));
+            }
             sb.Append("buttons: " + string.Join(", ", buttons));
             return sb.ToString();
         }

@@ -19,13 +19,18 @@ namespace Host
         /// <summary>World y of the floor line (the background origin) without an ad banner.</summary>
         private const float Common_FloorLineY = -568 + 298;
 
-        private const float Common_OrbRadius = 24f;
-        private const float Common_FingerRadius = 32f;
+        private const float Common_OrbRadius = 16f;
+        private const float Common_FingerRadius = 4f;
 
         static void Build_Common()
         {
             // The prefab comes first: GameManager.Awake loads it through OrbGeneratorManager.LoadOrbPrefab.
             Resources.Register("Prefabs/Orb", Common_OrbPrefab());
+
+            // The GameManager object comes first, its GameManager component first on it: the other
+            // components' Awake (SerihuDictionary through LanguageDetecter) reads what GameManager.Awake sets.
+            GameObject gmObject = Kit.Obj("GameManager");
+            var gm = Kit.Add<GameManager>(gmObject);
 
             // Cameras.
             Camera uiCamera = Common_Camera("UICamera", null);
@@ -74,8 +79,7 @@ namespace Host
             // Sound.
             Common_SoundManagers();
 
-            // The GameManager object.
-            GameObject gmObject = Kit.Obj("GameManager");
+            // The GameManager object's other components and fields, now that what they hold exists.
             Kit.Add<SceneSwitcher>(gmObject);
             Kit.Add<GlobalSetting>(gmObject);
             Kit.Add<SaveData>(gmObject);
@@ -92,11 +96,11 @@ namespace Host
             Kit.Add<WorldSerihuDictionary>(gmObject);
             Common_EventAssets(Kit.Add<EventDictionary>(gmObject));
             Kit.Add<AdMob>(gmObject);
-            var gm = Kit.Add<GameManager>(gmObject);
             Kit.Set(gm, "EnableLogoScene", true);
             Kit.Set(gm, "InitialWindow", Windows.Opening);
             gm.StageCamera = stageCamera;
             gm.UICamera = uiCamera;
+
         }
 
         private static float Common_AdHeight()
@@ -142,8 +146,8 @@ namespace Host
             Kit.Add<CharacterAreaMove>(go);
             var box = Kit.Add<BoxCollider>(go);
             box.isTrigger = true;
-            box.center = new Vector3(0, 50, 0);
-            box.size = new Vector3(120, 140, 100);
+            box.center = new Vector3(0, 60, 0);
+            box.size = new Vector3(80, 120, 100);
 
             // The reaction icon above his head.
             GameObject effect = Kit.Obj("Effect", go.transform);

@@ -96,7 +96,7 @@ namespace Host
         {
             RectTransform root = DialogRoot("Dialog_Help");
             // The background button sits behind the window; it closes the help once the first play is done.
-            Button background = DialogHelpWindowBuilder(root, "Help", 5, out HelpWindow window);
+            Button background = DialogHelpWindowBuilder(root, "Help", 5);
             var bg = Kit.Add<DialogBackgroundButton>(background.gameObject);
             Kit.Set(bg, "Mode", DialogBackgroundButton.eMode.Help);
         }
@@ -105,24 +105,24 @@ namespace Host
         private static void Build_Dialog_TutorialShinka()
         {
             RectTransform root = DialogRoot("Dialog_TutorialShinka");
-            DialogHelpWindowBuilder(root, "TutorialShinka", 1, out HelpWindow window);
+            DialogHelpWindowBuilder(root, "TutorialShinka", 1);
         }
 
         /// <summary>The first field-change tutorial: a one-page HelpWindow whose button closes it.</summary>
         private static void Build_Dialog_TutorialOdekake()
         {
             RectTransform root = DialogRoot("Dialog_TutorialOdekake");
-            DialogHelpWindowBuilder(root, "TutorialOdekake", 1, out HelpWindow window);
+            DialogHelpWindowBuilder(root, "TutorialOdekake", 1);
         }
 
         /// <summary>A HelpWindow with its pages and its back, next and close buttons (HelpWindow wires
         /// those three itself in Awake), behind it a full-screen background button wired to
         /// HelpWindow.OnCloseButtonPressed. Returns the background button.</summary>
-        private static Button DialogHelpWindowBuilder(RectTransform root, string prefix, int pageCount, out HelpWindow window)
+        private static Button DialogHelpWindowBuilder(RectTransform root, string prefix, int pageCount)
         {
             Button background = Kit.Button(prefix + "BackgroundButton", root);
             RectTransform windowRect = Kit.Rect(prefix + "Window", root);
-            window = Kit.Add<HelpWindow>(windowRect.gameObject);
+            var window = Kit.Add<HelpWindow>(windowRect.gameObject);
             background.onClick.AddPersistentListener(window, nameof(window.OnCloseButtonPressed));
 
             var pages = new System.Collections.Generic.List<RectTransform>();

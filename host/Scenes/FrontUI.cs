@@ -30,24 +30,25 @@ namespace Host
 
             var manager = Kit.Make<FrontUI_MenuSceneManager>("FrontUI_MenuSceneManager", canvas);
 
-            // ---- Header: 72 pixels at the top of the screen ----
+            // ---- Header: 72 pixels at the top of the screen; the orb counter right of centre, where the
+            // Common scene's orb goal catches gained orbs ----
             RectTransform header = FrontUIParts.RectOf(Kit.Image("Header", canvas));
             header.anchoredPosition = new Vector2(0, Constants.RESOLUTION_Y / 2 - Constants.STAGEPANEL_TOP_OFFSET_Y / 2);
             header.sizeDelta = new Vector2(Constants.RESOLUTION_X, Constants.STAGEPANEL_TOP_OFFSET_Y);
 
             Image headerOrbIcon = Kit.Image("HeaderOrbIcon", header);
             headerOrbIcon.sprite = Kit.Sprite("Orb");
-            FrontUIParts.RectOf(headerOrbIcon).anchoredPosition = new Vector2(-290, 0);
-            TextMeshProUGUI headerOrbText = FrontUIParts.Label("HeaderOrbText", header, "0", new Vector2(-230, 0));
-            TextMeshProUGUI orbNumberForEvolutionText = FrontUIParts.Label("OrbNumberForEvolutionText", header, "", new Vector2(-150, 0));
-            TextMeshProUGUI headerNameText = FrontUIParts.Label("HeaderNameText", header, "", new Vector2(0, 0));
+            FrontUIParts.RectOf(headerOrbIcon).anchoredPosition = new Vector2(130, 0);
+            TextMeshProUGUI headerOrbText = FrontUIParts.Label("HeaderOrbText", header, "0", new Vector2(178, 0));
+            TextMeshProUGUI orbNumberForEvolutionText = FrontUIParts.Label("OrbNumberForEvolutionText", header, "", new Vector2(250, 0));
+            TextMeshProUGUI headerNameText = FrontUIParts.Label("HeaderNameText", header, "", new Vector2(-180, 0));
 
             Button helpButton = Kit.Button("HeaderButtonHelp", header, manager.OnHeaderButtonHelpPressed);
-            FrontUIParts.Place(helpButton, new Vector2(170, 0), "Help");
+            FrontUIParts.Place(helpButton, new Vector2(-40, 0), "Help");
             Button shareButton = Kit.Button("HeaderButtonScreenShot", header, manager.OnHeaderButtonScreenShotPressed);
-            FrontUIParts.Place(shareButton, new Vector2(230, 0), "ScreenShot");
+            FrontUIParts.Place(shareButton, new Vector2(40, 0), "ScreenShot");
             Button debugButton = Kit.Button("HeaderButtonDebug", header, manager.OnHeaderButtonDebugPressed);
-            FrontUIParts.Place(debugButton, new Vector2(290, 0), "Debug");
+            FrontUIParts.Place(debugButton, new Vector2(-290, 0), "Debug");
             Kit.Add<DebugObject>(debugButton.gameObject);
 
             // ---- Over the stage: evolution, world-line and video buttons, event balloons ----
@@ -86,13 +87,13 @@ namespace Host
             // Menu: field, status, collection book, settings.
             RectTransform menuPanel = FrontUIParts.Panel("MenuButtonsPanel", footer, true);
             Button fieldButton = Kit.Button("FooterButtonField", menuPanel, manager.OnFooterButtonFieldPressed);
-            FrontUIParts.Place(fieldButton, new Vector2(-240, 0), "Field");
+            FrontUIParts.Place(fieldButton, new Vector2(80, 0), "Field");
             Button statusButton = Kit.Button("FooterButtonStatus", menuPanel, manager.OnFooterButtonStatusPressed);
-            FrontUIParts.Place(statusButton, new Vector2(-80, 0), "Status");
+            FrontUIParts.Place(statusButton, new Vector2(240, 0), "Status");
             Button dictionaryButton = Kit.Button("FooterButtonDictionary", menuPanel, manager.OnFooterButtonDictionaryPressed);
-            FrontUIParts.Place(dictionaryButton, new Vector2(80, 0), "Dictionary");
+            FrontUIParts.Place(dictionaryButton, new Vector2(400, 0), "Dictionary");
             Button optionButton = Kit.Button("FooterButtonOption", menuPanel, manager.OnFooterButtonOptionPressed);
-            FrontUIParts.Place(optionButton, new Vector2(240, 0), "Option");
+            FrontUIParts.Place(optionButton, new Vector2(560, 0), "Option");
 
             var colorController = Kit.Add<FrontUIFooterButtonColorController>(menuPanel.gameObject);
             Kit.Set(colorController, "FieldButton", Kit.Add<ButtonColorInitializer>(fieldButton.gameObject));
@@ -114,24 +115,24 @@ namespace Host
             // Event: the two answers, each with its text and, once answered, the status it gave.
             RectTransform eventPanel = FrontUIParts.Panel("EventButtonsPanel", footer, false);
             TextMeshProUGUI eventTextA, eventParamA, eventTextB, eventParamB;
-            FrontUIParts.EventButton("EventSelectionButtonA", eventPanel, new Vector2(-160, 0), manager.OnEventSelectionButtonAPressed, "EventTextA", "EventParamA", out eventTextA, out eventParamA);
-            FrontUIParts.EventButton("EventSelectionButtonB", eventPanel, new Vector2(160, 0), manager.OnEventSelectionButtonBPressed, "EventTextB", "EventParamB", out eventTextB, out eventParamB);
+            FrontUIParts.EventButton("EventSelectionButtonA", eventPanel, new Vector2(160, 0), manager.OnEventSelectionButtonAPressed, "EventTextA", "EventParamA", out eventTextA, out eventParamA);
+            FrontUIParts.EventButton("EventSelectionButtonB", eventPanel, new Vector2(480, 0), manager.OnEventSelectionButtonBPressed, "EventTextB", "EventParamB", out eventTextB, out eventParamB);
 
             // Evolution: OK and share.
             RectTransform evolutionPanel = FrontUIParts.Panel("EvolutionButtonPanel", footer, false);
-            FrontUIParts.TextButton("FooterButtonEvolutionOK", evolutionPanel, new Vector2(-160, 0), manager.OnFooterButtonEvolutionOKPressed, null);
-            FrontUIParts.TextButton("FooterButtonEvolutionShare", evolutionPanel, new Vector2(160, 0), manager.OnFooterButtonEvolutionSharePressed, null);
+            FrontUIParts.TextButton("FooterButtonEvolutionOK", evolutionPanel, new Vector2(160, 0), manager.OnFooterButtonEvolutionOKPressed, null);
+            FrontUIParts.TextButton("FooterButtonEvolutionShare", evolutionPanel, new Vector2(480, 0), manager.OnFooterButtonEvolutionSharePressed, null);
 
             // Before the planet: next, with the text the evolution scene sets.
             RectTransform wakuseiPrePanel = FrontUIParts.Panel("WakuseiPreButtonPanel", footer, false);
             TextMeshProUGUI wakuseiNextButtonText;
-            FrontUIParts.TextButton("FooterButtonWakuseiNext", wakuseiPrePanel, new Vector2(0, 0), manager.OnFooterButtonWakuseiNextPressed, "WakuseiNextButtonText");
+            FrontUIParts.TextButton("FooterButtonWakuseiNext", wakuseiPrePanel, new Vector2(320, 0), manager.OnFooterButtonWakuseiNextPressed, "WakuseiNextButtonText");
             wakuseiNextButtonText = wakuseiPrePanel.GetComponentInChildren<TextMeshProUGUI>();
 
             // The planet: status and end.
             RectTransform wakuseiPanel = FrontUIParts.Panel("WakuseiButtonPanel", footer, false);
-            FrontUIParts.TextButton("FooterButtonWakuseiStatus", wakuseiPanel, new Vector2(-160, 0), manager.OnFooterButtonWakuseiStatusPressed, null);
-            FrontUIParts.TextButton("FooterButtonWakuseiEnd", wakuseiPanel, new Vector2(160, 0), manager.OnFooterButtonWakuseiEndPressed, null);
+            FrontUIParts.TextButton("FooterButtonWakuseiStatus", wakuseiPanel, new Vector2(160, 0), manager.OnFooterButtonWakuseiStatusPressed, null);
+            FrontUIParts.TextButton("FooterButtonWakuseiEnd", wakuseiPanel, new Vector2(480, 0), manager.OnFooterButtonWakuseiEndPressed, null);
 
             var controller = Kit.Add<BottomButtonsController>(footer.gameObject);
             Kit.Set(controller, "MenuButtonsPanel", menuPanel);
@@ -211,12 +212,12 @@ namespace Host
             }
 
             /// <summary>The reward video button: its Down clip lowers it from above the header into the
-            /// stage's top right, Up and Reset raise it again; the button calls DougaButton.ButtonClicked.
+            /// stage's top left, Up and Reset raise it again; the button calls DougaButton.ButtonClicked.
             /// The reward orbs come out under it (orb-area coordinates, the stage's bottom left being 0,0).</summary>
             internal static void BuildDougaButton(RectTransform canvas)
             {
-                Vector2 shown = new Vector2(240, 400);
-                Vector2 hidden = new Vector2(240, Constants.RESOLUTION_Y / 2 + 100);
+                Vector2 shown = new Vector2(-240, 380);
+                Vector2 hidden = new Vector2(-240, Constants.RESOLUTION_Y / 2 + 100);
                 Animator anim = SlidingObject("Douga", canvas, hidden, shown, "Down", "Up");
                 var douga = Kit.Add<DougaButton>(anim.gameObject);
                 Button button = Kit.Button("DougaButton", anim, douga.ButtonClicked);
@@ -225,7 +226,7 @@ namespace Host
                 Kit.Set(douga, "anim", anim);
                 Kit.Set(douga, "button", button);
                 Kit.Set(douga, "buttonImage", button.image);
-                Kit.Set(douga, "orbSpawnPosition", new Vector2(Constants.RESOLUTION_X / 2 + shown.x, 500));
+                Kit.Set(douga, "orbSpawnPosition", new Vector2(Constants.RESOLUTION_X / 2 + shown.x, 300));
             }
 
             /// <summary>EventBalloons at the stage's bottom left (the orb area's origin, where the event
@@ -303,7 +304,7 @@ namespace Host
             internal static MyButton TextButton(string name, Component parent, Vector2 position, UnityAction onClick, string textName)
             {
                 MyButton button = Kit.Button<MyButton>(name, parent, onClick);
-                RectTransform rect = button.GetComponent<RectTransform>();
+                RectTransform rect = LeftAnchored(button);
                 rect.anchoredPosition = position;
                 rect.sizeDelta = new Vector2(300, 100);
                 button.image.sprite = Kit.Sprite("ButtonBase");
@@ -316,6 +317,10 @@ namespace Host
             internal static void Place(Button button, Vector2 position, string sprite)
             {
                 button.GetComponent<RectTransform>().anchoredPosition = position;
+                if (button.transform.parent.name.EndsWith("Panel"))
+                {
+                    LeftAnchored(button);
+                }
                 button.image.sprite = Kit.Sprite(sprite);
             }
 
@@ -327,6 +332,16 @@ namespace Host
                 var t = Kit.Add<TextMeshProUGUI>(rect.gameObject);
                 t.text = text;
                 return t;
+            }
+
+            /// <summary>Anchors a footer button to its panel's left edge, so that its x is measured from
+            /// there and a panel moved off by 640 takes all its buttons off the screen.</summary>
+            internal static RectTransform LeftAnchored(Component c)
+            {
+                RectTransform rect = c.GetComponent<RectTransform>();
+                rect.anchorMin = new Vector2(0, 0.5f);
+                rect.anchorMax = new Vector2(0, 0.5f);
+                return rect;
             }
 
             internal static RectTransform RectOf(Component c)

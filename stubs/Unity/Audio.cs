@@ -3,12 +3,8 @@ namespace UnityEngine
 {
     public sealed class AudioClip : Object
     {
-        public float length { get; private set; }
-
-        /// <summary>Stand-in helper: a blank clip with that name (length 0: a non-looping play never ends by itself).</summary>
+        /// <summary>Stand-in helper: a blank clip with that name.</summary>
         public static AudioClip Create(string name) => new AudioClip { name = name };
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
     }
 
     public class AudioSource : Behaviour
@@ -17,16 +13,14 @@ namespace UnityEngine
         public float volume = 1f;
         public bool loop;
         bool playing;
-        double startedAt;
 
         /// <summary>Stand-in extra: the clip last given to PlayOneShot (for the player's state).</summary>
         public AudioClip LastOneShot { get; private set; }
 
-        /// <summary>True from Play until Stop or Pause; a non-looping clip with a length stops when it has played through.</summary>
-        public bool isPlaying =>
-            playing && (loop || clip == null || clip.length <= 0f || Time.timeD - startedAt < clip.length);
+        /// <summary>True from Play until Stop or Pause (blank clips have no length to end them).</summary>
+        public bool isPlaying => playing;
 
-        public void Play() { playing = true; startedAt = Time.timeD; }
+        public void Play() => playing = true;
         public void Stop() => playing = false;
         public void Pause() => playing = false;
         public void PlayOneShot(AudioClip oneShot) => LastOneShot = oneShot;

@@ -80,18 +80,16 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (ReferenceEquals(p, parentT)) return;
             Vector3 world = position;
-            Quaternion worldRot = rotation;
             parentT?.children.Remove(this);
             parentT = p;
             p?.children.Add(this);
-            if (worldPositionStays) { position = world; rotation = worldRot; }
+            if (worldPositionStays) position = world;
             if (p != null) Engine.MoveToScene(gameObject, p.gameObject.sceneData, p.gameObject.isAsset);
             Engine.RefreshTree(gameObject);
         }

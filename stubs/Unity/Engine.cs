@@ -18,6 +18,7 @@ namespace UnityEngine
         static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly List<(Object obj, double time)> destroyQueue = new List<(Object, double)>();
         static readonly List<MonoBehaviour> deferred = new List<MonoBehaviour>();
+        static readonly List<MonoBehaviour> notStarted = new List<MonoBehaviour>();
         static int deferDepth;
         static bool inFrame, inEndOfFrame;
 
@@ -35,7 +36,7 @@ namespace UnityEngine
             foreach (var go in objects) go.destroyed = true;
             foreach (var c in components) c.destroyed = true;
             objects.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear();
-            destroyQueue.Clear(); deferred.Clear(); deferDepth = 0; inFrame = inEndOfFrame = false;
+            destroyQueue.Clear(); deferred.Clear(); notStarted.Clear(); deferDepth = 0; inFrame = inEndOfFrame = false;
             Exceptions.Clear();
             SceneManager.ResetState();
             Resources.ResetState();
@@ -63,7 +64,7 @@ namespace UnityEngine
                     Time.inFixedStep = true;
                     try
                     {
-                        foreach (var mb in Running()) if (mb.started) Call(mb, "FixedUpdate");
+                        foreach (var mb in Running()) if (mb.started && IsRunning(mb)) Call(mb, "FixedUpdate");
                         Physics.Step(Time.fixedDeltaTime);
                     }
                     finally { Time.inFixedStep = false; }
@@ -131,6 +132,7 @@ namespace UnityEngine
         {
             components.Add(c);
             if (!(c is MonoBehaviour mb)) return;
+            notStarted.Add(mb);
             if (deferDepth > 0) { mb.pending = true; deferred.Add(mb); }
             else Refresh(mb);
         }
@@ -182,7 +184,8 @@ namespace UnityEngine
         {
             while (true)
             {
-                var toStart = components.OfType<MonoBehaviour>().Where(mb => !mb.started && IsRunning(mb)).ToArray();
+                notStarted.RemoveAll(mb => mb.started || mb.destroyed);
+                var toStart = notStarted.Where(IsRunning).ToArray();
                 if (toStart.Length == 0) return;
                 foreach (var mb in toStart)
                 {

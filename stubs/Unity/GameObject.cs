@@ -77,6 +77,7 @@ namespace UnityEngine
                 foreach (var r in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                     if (r != null && GetComponent(r) == null) AddComponent(r);
             var c = (Component)Activator.CreateInstance(type, true);
+            FillSerializedDefaults(c);
             Attach(c);
             return c;
         }

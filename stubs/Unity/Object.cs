@@ -66,12 +66,9 @@ namespace UnityEngine
                 foreach (var pair in map.ToArray())
                     if (pair.Key is Component src && !(src is Transform)) CopyComponentFields(src, (Component)pair.Value, map);
                 var t = copyRoot.transform;
-                if (parent != null)
-                {
-                    Vector3 world = sourceRoot.transform.position;
-                    t.SetParent(parent, false);
-                    if (worldPositionStays) t.position = world;
-                }
+                Vector3 world = sourceRoot.transform.position;
+                if (parent != null) t.SetParent(parent, false);
+                if (parent == null || worldPositionStays) t.position = world;
                 if (position.HasValue) t.position = position.Value;
                 if (rotation.HasValue) t.rotation = rotation.Value;
             }
@@ -135,6 +132,21 @@ namespace UnityEngine
             if (f.IsInitOnly || f.IsLiteral) return false;
             if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) return false;
             return IsSerializableType(f.FieldType);
+        }
+
+        /// <summary>Unity's loader never leaves a serialized field of a plain class, list or array type null:
+        /// such fields of a new component get an empty instance (a UnityEvent, a [Serializable] class, an empty list).</summary>
+        internal static void FillSerializedDefaults(Component c)
+        {
+            for (var t = c.GetType(); t != null && !baseTypes.Contains(t); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.DeclaringType.Assembly == typeof(Object).Assembly || !IsCopiedField(f) || f.GetValue(c) != null) continue;
+                    var ft = f.FieldType;
+                    if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsClass && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+                        f.SetValue(c, Activator.CreateInstance(ft));
+                }
         }
 
         internal static bool IsSerializableType(Type t)

@@ -67,9 +67,10 @@ namespace UnityEngine.SceneManagement
             return true;
         }
 
+        /// <summary>Unloads at once (a load still queued is dropped); the returned operation is done.</summary>
         public static AsyncOperation UnloadSceneAsync(string sceneName)
         {
-            var s = scenes.FirstOrDefault(x => x.name == sceneName && x.loaded);
+            var s = scenes.FirstOrDefault(x => x.name == sceneName);
             if (s == null) { Debug.LogError($"Scene to unload is invalid: {sceneName}"); return null; }
             Unload(s);
             return new AsyncOperation();
@@ -88,6 +89,7 @@ namespace UnityEngine.SceneManagement
         {
             foreach (var s in scenes.Where(x => !x.loaded).ToArray())
             {
+                if (!scenes.Contains(s)) continue;   // unloaded by an earlier scene's Awake
                 Engine.BeginDefer();
                 var outer = building;
                 building = s;
