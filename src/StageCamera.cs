@@ -21,7 +21,8 @@ namespace naichilab
         }
 
         /// <summary>
-        /// centerを画面の中心にして、ratio倍に拡大する
+        /// centerを画面の中心にして、ratio倍に拡大する。
+        /// centerはイベントの他の位置（吹き出し・キャラクター）と同じく背景の原点からの座標
         /// </summary>
         public void Zoom(Vector2 center, float ratio)
         {
@@ -39,7 +40,8 @@ namespace naichilab
                 zoomed = true;
             }
 
-            transform.position = new Vector3(center.x, center.y, originalPosition.z);
+            Vector3 origin = GetBackgroundOrigin();
+            transform.position = new Vector3(origin.x + center.x, origin.y + center.y, originalPosition.z);
             cam.orthographicSize = originalSize / ratio;
         }
 
@@ -56,6 +58,21 @@ namespace naichilab
             transform.position = originalPosition;
             cam.orthographicSize = originalSize;
             zoomed = false;
+        }
+
+        /// <summary>
+        /// 背景の原点のワールド座標。背景の原点に合わせるオブジェクト（MoveToBackgroundOrigin）の位置を使う
+        /// </summary>
+        private Vector3 GetBackgroundOrigin()
+        {
+            MoveToBackgroundOrigin origin = FindObjectOfType<MoveToBackgroundOrigin>();
+            if (origin == null)
+            {
+                MyLogger.LogWarning("StageCamera : background origin is missing.");
+                return Vector3.zero;
+            }
+
+            return origin.transform.position;
         }
     }
 }

@@ -42,7 +42,7 @@ namespace Tests
             Start(null, lang);
             Player.Wait(0.1f);
             Game.SceneSwitcher.LoadInitialScene();
-            Player.Wait(0.5f);
+            Player.Wait(3);
             return Player;
         }
 

@@ -19,6 +19,7 @@ namespace Host
         /// <summary>World y of the floor line (the background origin) without an ad banner.</summary>
         private const float Common_FloorLineY = -568 + 298;
 
+        // A small finger: a tap on an orb's screen position takes that orb, not its neighbours.
         private const float Common_OrbRadius = 16f;
         private const float Common_FingerRadius = 4f;
 
@@ -100,7 +101,6 @@ namespace Host
             Kit.Set(gm, "InitialWindow", Windows.Opening);
             gm.StageCamera = stageCamera;
             gm.UICamera = uiCamera;
-
         }
 
         private static float Common_AdHeight()
@@ -144,6 +144,7 @@ namespace Host
             }
             anim.runtimeAnimatorController = (RuntimeAnimatorController)Kit.Get(controllers, "Tamago");
             Kit.Add<CharacterAreaMove>(go);
+            // His body, from his feet (the transform) up, as a trigger the Finger touches.
             var box = Kit.Add<BoxCollider>(go);
             box.isTrigger = true;
             box.center = new Vector3(0, 60, 0);
@@ -170,6 +171,8 @@ namespace Host
 
         private static GameObject Common_OrbPrefab()
         {
+            // No OrbMove on the prefab: OrbMoveFactory adds the move (with its own gravity) per orb, so the
+            // engine's gravity is off. Drag 2 is what OrbMove's and Orb's force formulas are written for.
             GameObject orb = GameObject.CreatePrefab("Orb");
             Kit.Add<SpriteRenderer>(orb).sprite = Kit.Sprite("orb");
             var body = Kit.Add<Rigidbody>(orb);

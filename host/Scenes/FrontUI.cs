@@ -125,9 +125,8 @@ namespace Host
 
             // Before the planet: next, with the text the evolution scene sets.
             RectTransform wakuseiPrePanel = FrontUIParts.Panel("WakuseiPreButtonPanel", footer, false);
-            TextMeshProUGUI wakuseiNextButtonText;
-            FrontUIParts.TextButton("FooterButtonWakuseiNext", wakuseiPrePanel, new Vector2(320, 0), manager.OnFooterButtonWakuseiNextPressed, "WakuseiNextButtonText");
-            wakuseiNextButtonText = wakuseiPrePanel.GetComponentInChildren<TextMeshProUGUI>();
+            TextMeshProUGUI wakuseiNextButtonText = FrontUIParts.TextButton("FooterButtonWakuseiNext", wakuseiPrePanel, new Vector2(320, 0),
+                manager.OnFooterButtonWakuseiNextPressed, "WakuseiNextButtonText").GetComponentInChildren<TextMeshProUGUI>();
 
             // The planet: status and end.
             RectTransform wakuseiPanel = FrontUIParts.Panel("WakuseiButtonPanel", footer, false);
