@@ -220,7 +220,7 @@ namespace Host
             {
                 sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "audio {0}: {1} {2} volume {3:0.00}{4}",
                     s.gameObject.name, s.clip != null ? s.clip.name : "-", s.isPlaying ? "playing" : "stopped", s.volume,
-                    s.LastOneShot != null ? ", last sound " + s.LastOneShot.name : ""));
+                    s.OneShots.Count > 0 ? ", sounds " + string.Join(" ", s.OneShots.Skip(s.OneShots.Count - 5).Select(c => c.name)) : ""));
             }
             foreach (TextMeshProUGUI t in objects.Select(o => o.GetComponent<TextMeshProUGUI>()).Where(t => t != null && t.enabled && OnScreen(t) && !string.IsNullOrEmpty(t.text)))
             {
@@ -229,8 +229,12 @@ namespace Host
             Camera cam = Camera.main;
             foreach (Character ch in objects.Select(o => o.GetComponent<Character>()).Where(c => c != null && c.gameObject.activeInHierarchy))
             {
-                Vector3 p = cam != null ? cam.WorldToScreenPoint(ch.transform.position) : ch.transform.position;
-                sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "boy at {0:0} {1:0}", p.x, p.y));
+                Collider body = ch.GetComponent<Collider>();
+                Vector3 w = body != null ? body.bounds.center : ch.transform.position;
+                Vector3 p = cam != null ? cam.WorldToScreenPoint(w) : w;
+                Animator effect = (Animator)Kit.Get(ch, "EffectAnimator");
+                sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "boy at {0:0} {1:0}{2}", p.x, p.y,
+                    effect != null && effect.Triggers.Count > 0 ? ", icon " + effect.Triggers.Last() : ""));
             }
             foreach (Orb o in objects.Select(o => o.GetComponent<Orb>()).Where(o => o != null && o.gameObject.activeInHierarchy))
             {

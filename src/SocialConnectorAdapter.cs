@@ -82,7 +82,7 @@ namespace naichilab
         {
             if (string.IsNullOrEmpty(url))
             {
-                MyLogger.LogError("URL is not set.");
+                Debug.LogWarning("SocialConnectorAdapter : URL is not set.");
                 return;
             }
 

@@ -90,7 +90,10 @@ namespace Host
             Kit.Add<EventProcessor>(gmObject);
             Kit.Add<OrbCounter>(gmObject);
             Kit.Add<PlayerPrefsSaveRequestManager>(gmObject);
-            Kit.Add<SocialConnectorAdapter>(gmObject);
+            // The scene's store and privacy pages; placeholders, as the real addresses are not in the code.
+            SocialConnectorAdapter social = Kit.Add<SocialConnectorAdapter>(gmObject);
+            Kit.Set(social, "StoreUrl", "https://example.com/store");
+            Kit.Set(social, "PrivacyPolicyUrl", "https://example.com/privacy");
             Common_CharacterAssets(Kit.Add<CharacterScriptableObjectManager>(gmObject));
             Kit.Add<LocalNotifyController>(gmObject);
             Kit.Add<SerihuDictionary>(gmObject);

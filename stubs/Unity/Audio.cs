@@ -1,4 +1,6 @@
 // Stand-in for the Unity engine: AudioSource (play state, clip, volume, loop kept; no sound) and blank AudioClips.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public sealed class AudioClip : Object
@@ -23,7 +25,10 @@ namespace UnityEngine
         public void Play() => playing = true;
         public void Stop() => playing = false;
         public void Pause() => playing = false;
-        public void PlayOneShot(AudioClip oneShot) => LastOneShot = oneShot;
-        public void PlayOneShot(AudioClip oneShot, float volumeScale) => LastOneShot = oneShot;
+        /// <summary>Stand-in extra: the clips given to PlayOneShot, oldest first (for the player's state).</summary>
+        public readonly List<AudioClip> OneShots = new List<AudioClip>();
+
+        public void PlayOneShot(AudioClip oneShot) => OneShots.Add(LastOneShot = oneShot);
+        public void PlayOneShot(AudioClip oneShot, float volumeScale) => PlayOneShot(oneShot);
     }
 }
