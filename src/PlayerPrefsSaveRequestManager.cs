@@ -95,6 +95,7 @@ namespace naichilab
 
         public void SaveImmediate()
         {
+            SingletonMonoBehaviour<GameManager>.Instance.SaveData.LastUpdated(System.DateTime.Now);
             PlayerPrefs.Save();
             MyLogger.Log(this.GetSavedMessage());
 
