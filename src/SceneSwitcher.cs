@@ -349,8 +349,8 @@ namespace naichilab
             // テキストエリアの表示
             GameManager.Instance.FrontUIManager.TextAreaVisible = enableMessageWindow;
 
-            //  フッターボタンを更新する
-            this.UpdateEvoInfo();
+            //  フッターボタンを更新する（フィールドはChangeFieldのCloseDialogで更新する）
+            if (window != Windows.Field) this.UpdateEvoInfo();
 
             //  フィールドに切り替え、メッセージを表示する
             if (window == Windows.Field)
