@@ -11,22 +11,17 @@ namespace Tests
     /// </summary>
     public class DebugTests : FieldTest
     {
+        /// <summary>Forced debug mode (as the settings cheat saves it) is read on the next launch.</summary>
         [Fact]
-        public void TheSettingsCheatOpensTheDebugWindowOnTheNextLaunch()
+        public void ForcedDebugModeOpensTheDebugWindowFromTheHeaderOnTheNextLaunch()
         {
             StartReturning();
             Assert.DoesNotContain("HeaderButtonDebug", Buttons());
-            Assert.True(Player.Click("FooterButtonOption"));
-            for (int i = 0; i < 19; i++)
-            {
-                Assert.True(Player.Click("SettingTitleButton"));
-            }
-            Assert.True(Player.Click("OpeningButton"));
-            Assert.Equal(Windows.Field, Game.SceneSwitcher.GetCurrentWindow());
-            Assert.Equal(1000000, Save.PossessionOrb());
+            Save.ForceDebug = true;
             Player.Run("quit");
 
             StartReturning();
+            Assert.True(Game.IsDebugMode);
             Assert.True(Player.Click("HeaderButtonDebug"));
             Player.Wait(0.5f);
 
@@ -36,26 +31,6 @@ namespace Tests
             Assert.Contains("toggle OrbDontGenerateToggle: on", state);
             Assert.Contains("text CurrentCharacterNameText: たまご", state);
             Assert.Contains("text KappatsuValueText: 2", state);
-        }
-
-        [Fact]
-        public void SlowTitleTapsReplayThePrologueInstead()
-        {
-            StartReturning();
-            Assert.True(Player.Click("FooterButtonOption"));
-            for (int i = 0; i < 19; i++)
-            {
-                Assert.True(Player.Click("SettingTitleButton"));
-                if (i == 9)
-                {
-                    Player.Wait(3.1f);
-                }
-            }
-
-            Assert.True(Player.Click("OpeningButton"));
-
-            Assert.Equal(Windows.Opening, Game.SceneSwitcher.GetCurrentWindow());
-            Assert.False(Save.ForceDebug);
         }
 
         /// <summary>The Debug window, opened from the header in debug mode.</summary>

@@ -66,12 +66,16 @@ namespace Tests
             Player.Wait(3);
             int bonus = Game.Setting.GetOrbBonus_Event();
             Assert.Equal(bonus, Game.OrbGenerator.GetOrbNumber().EventOrb);
-            Vector3 orb = ScreenPositionOfABonusOrbAwayFromTheOthers();
+            List<Orb> orbs = OrbsOnScreen();
+            List<Orb> bonusOrbs = orbs.Where(IsBonus).ToList();
+            Orb taken = bonusOrbs[0];
+            Vector3 orb = Camera.main.WorldToScreenPoint(taken.transform.position);
             Player.Tap(orb.x, orb.y);
             Player.Wait(2);
+            Assert.True(taken == null, "the tapped bonus orb is still there");
             int left = Game.OrbGenerator.GetOrbNumber().EventOrb;
-            Assert.InRange(left, 0, bonus - 1);
-            Assert.Equal(bonus - left, Save.PossessionOrb());
+            Assert.Equal(orbs.Count(o => o == null), Save.PossessionOrb());    // each orb taken counts once
+            Assert.Equal(bonusOrbs.Count(o => o != null), left);
             Assert.Equal(left, Save.CurrentOrb("OrbGenerator_EventBonus"));
 
             // The next balloon waits the raise interval from the event's end.
@@ -113,6 +117,33 @@ namespace Tests
 
             Assert.False(Game.EventProcessor.IsEventProcessing());
             Assert.Contains("BalloonButton", Buttons());
+        }
+
+        /// <summary>
+        /// A balloon draws among the enabled events of the field it is in; with none enabled no
+        /// balloon comes, and nothing breaks.
+        /// </summary>
+        [Fact]
+        public void OnlyEnabledEventsOfTheFieldAreDrawnAndNoneMeansNoBalloon()
+        {
+            StartInField();
+            Game.SceneSwitcher.CloseDialog();
+            List<EventScriptableObject> park = Game.EventDictionary.AllEvents.Where(e => e.Field == Fields.Park).ToList();
+            park[0].Enabled = false;
+
+            for (int i = 0; i < park[1].Stock + 2; i++)
+            {
+                Assert.Same(park[1], Game.EventDictionary.GetRandomEvent(Fields.Park));
+            }
+
+            foreach (EventScriptableObject e in Game.EventDictionary.AllEvents.Where(e => e.Field == Fields.Home))
+            {
+                e.Enabled = false;
+            }
+            Game.EventGenerateManager.GenerateEvent();
+            Player.Wait(0.1f);
+            Assert.DoesNotContain("BalloonButton", Buttons());
+            Assert.Empty(UnityEngine.Engine.Exceptions);
         }
 
         /// <summary>
@@ -227,13 +258,14 @@ namespace Tests
             return pages;
         }
 
-        /// <summary>The screen position of a resting event bonus orb with no standard orb near it.</summary>
-        private Vector3 ScreenPositionOfABonusOrbAwayFromTheOthers()
+        private static List<Orb> OrbsOnScreen()
         {
-            List<Orb> orbs = UnityEngine.Engine.AllObjects().Select(o => o.GetComponent<Orb>()).Where(o => o != null && o.gameObject.activeInHierarchy).ToList();
-            Func<Orb, bool> isBonus = o => o.GetComponentInParent<OrbGenerator>().name == "OrbGenerator_EventBonus";
-            Orb bonus = orbs.Where(isBonus).First(b => orbs.Where(o => !isBonus(o)).All(o => Vector3.Distance(o.transform.position, b.transform.position) > 48));
-            return Camera.main.WorldToScreenPoint(bonus.transform.position);
+            return UnityEngine.Engine.AllObjects().Select(o => o.GetComponent<Orb>()).Where(o => o != null && o.gameObject.activeInHierarchy).ToList();
+        }
+
+        private static bool IsBonus(Orb orb)
+        {
+            return orb.GetComponentInParent<OrbGenerator>().name == "OrbGenerator_EventBonus";
         }
 
         private string Buttons()

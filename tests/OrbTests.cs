@@ -29,21 +29,23 @@ namespace Tests
             Assert.InRange(rested.y, orbs[0].y - 1, orbs[0].y + 1);
             Assert.InRange(rested.x, orbs[0].x - 1, orbs[0].x + 1);
 
-            // One a touched orb (two only if the other happened to land on it).
-            int touched = Orbs(State()).Count(o => Vector2.Distance(o, rested) < 20);
+            List<Orb> before = OrbObjects();
             Player.Tap(rested.x, rested.y);
             Player.Wait(2);
 
+            // The count rises by one an orb taken: the tapped one, and a second only if it lay on it.
+            int taken = before.Count(o => o == null);
+            Assert.InRange(taken, 1, 2);
             string state = State();
-            Assert.Contains("orbs owned: " + touched, state);
-            Assert.Contains("text HeaderOrbText: " + touched, state);
+            Assert.Contains("orbs owned: " + taken, state);
+            Assert.Contains("text HeaderOrbText: " + taken, state);
             Assert.Matches("sounds .*orb countup", state);
             Assert.DoesNotContain(Orbs(state), o => Math.Abs(o.x - rested.x) < 2 && Math.Abs(o.y - rested.y) < 2);
             Assert.Empty(UnityEngine.Engine.Exceptions);
 
             Player.Run("quit");
             Start();
-            Assert.Equal(touched, Save.PossessionOrb());
+            Assert.Equal(taken, Save.PossessionOrb());
         }
 
         [Fact]
@@ -121,6 +123,11 @@ namespace Tests
 
             Assert.Equal(cap, Game.OrbGenerator.GetOrbNumber().EventOrb);
             Assert.Equal(1, Save.PossessionOrb());
+        }
+
+        private static List<Orb> OrbObjects()
+        {
+            return UnityEngine.Engine.AllObjects().Select(o => o.GetComponent<Orb>()).Where(o => o != null).ToList();
         }
 
         /// <summary>The screen positions of the orbs that `state` lists.</summary>

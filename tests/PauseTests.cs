@@ -65,6 +65,7 @@ namespace Tests
                 Save.CurrentOrb("OrbGenerator_Standard", orbsOnField);
             });
             Assert.True(Game.OrbGenerator.GetOrbNumber().StandardOrb >= orbsOnField);
+            // Coming back cancels what earlier runs left scheduled.
             Player.Pause(false);
             Assert.Empty(NotificationManager.Scheduled);
 

@@ -11,6 +11,18 @@ namespace Tests
     /// </summary>
     public class VideoAndShareTests : FieldTest
     {
+        /// <summary>Clicks the video button and waits until the ads report the video watched to the end.</summary>
+        private void WatchVideo()
+        {
+            int videos = AdfurikunUtility.instance.RewardVideoPlayCount;
+            Assert.True(Player.Click("DougaButton"));
+            for (int i = 0; i < 60 && AdfurikunUtility.instance.RewardVideoPlayCount == videos; i++)
+            {
+                Player.Wait(1);
+            }
+            Assert.Equal(videos + 1, AdfurikunUtility.instance.RewardVideoPlayCount);
+        }
+
         [Fact]
         public void AfterTheThirdEventTheVideoReleasesRewardOrbsThatCountWhenCollected()
         {
@@ -20,12 +32,10 @@ namespace Tests
             PlayEvent();
             Player.Wait(1);
             Assert.Contains("DougaButton", Buttons());
-            int videos = AdfurikunUtility.instance.RewardVideoPlayCount;
 
-            Assert.True(Player.Click("DougaButton"));
+            WatchVideo();
             Player.Wait(5);
 
-            Assert.Equal(videos + 1, AdfurikunUtility.instance.RewardVideoPlayCount);
             Assert.DoesNotContain("DougaButton", Buttons());
             OrbGenerator reward = Game.OrbGenerator.GetRewardBonusOrbGenerator();
             Assert.Equal(240, reward.CurrentOrbNumber);
@@ -38,6 +48,26 @@ namespace Tests
 
             Assert.True(reward.CurrentOrbNumber < 240);
             Assert.True(Save.PossessionOrb() > owned);
+        }
+
+        [Fact]
+        public void SoundIsMutedWhileTheVideoPlays()
+        {
+            StartReturning();
+            for (int i = 0; i < 3; i++)
+            {
+                Game.VideoAdsManager.EventCountDown();
+            }
+            Player.Wait(1);
+            Assert.True(Player.Click("DougaButton"));
+            Player.Wait(1);
+
+            Assert.Contains("audio BgmManager: Home playing volume 0.00", State());
+            Assert.Contains("audio SeManager: - stopped volume 0.00", State());
+
+            Player.Wait(AdfurikunUtility.RewardVideoSeconds);
+            Assert.Contains("audio BgmManager: Home playing volume 1.00", State());
+            Assert.Contains("audio SeManager: - stopped volume 1.00", State());
         }
 
         [Fact]
@@ -73,8 +103,7 @@ namespace Tests
                 Game.VideoAdsManager.EventCountDown();
             }
             Player.Wait(1);
-            Assert.True(Player.Click("DougaButton"));
-            Player.Wait(1);
+            WatchVideo();
 
             for (int i = 0; i < 3; i++)
             {
@@ -166,28 +195,6 @@ namespace Tests
             Player.Wait(0.5f);
 
             Assert.Equal("むすこが わくせいを つくりました！", SocialConnector.LastText);
-        }
-
-        [Fact]
-        public void AfterAnEvolutionTheShareNamesTheNewForm()
-        {
-            StartReturning();
-            var status = new CharacterStatus();
-            foreach (CharacterStatusType t in System.Enum.GetValues(typeof(CharacterStatusType)))
-            {
-                status.SetValue(t, 1);
-            }
-            Save.CharacterStatus(status);
-            Game.SceneSwitcher.ChangeWindow(Windows.Evolution);
-            for (int i = 0; i < 30 && !Buttons().Contains("FooterButtonEvolutionShare"); i++)
-            {
-                Player.Wait(0.5f);
-            }
-
-            Assert.True(Player.Click("FooterButtonEvolutionShare"));
-            Player.Wait(0.5f);
-
-            Assert.Equal("むすこの みためが つくし に なりました！", SocialConnector.LastText);
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Adfurikun ads plug-in (banner and reward video ads): keeps and logs which
-// banners are shown, and plays a reward video by logging it and reporting it watched through the
-// caller's callback at once.
+// banners are shown, and plays a reward video: it runs for RewardVideoSeconds of game time, then is
+// reported watched through the caller's callback.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -50,16 +50,47 @@ public class AdfurikunUtility
     }
 
     /// <summary>
+    /// Length of the stand-in's reward video in game seconds.
+    /// </summary>
+    public const float RewardVideoSeconds = 30f;
+
+    /// <summary>
     /// Plays a reward video; onFinished gets true when the video was watched to the end.
     /// </summary>
     public void playMovieReward(Action<bool> onFinished)
     {
         Debug.Log("[Adfurikun] reward video playing");
-        RewardVideoPlayCount++;
-        Debug.Log("[Adfurikun] reward video watched");
-        if (onFinished != null)
+        new GameObject("AdfurikunRewardVideo").AddComponent<RewardVideo>().Finish = () =>
         {
-            onFinished(true);
+            RewardVideoPlayCount++;
+            Debug.Log("[Adfurikun] reward video watched");
+            if (onFinished != null)
+            {
+                onFinished(true);
+            }
+        };
+    }
+
+    /// <summary>
+    /// The video on screen: ends after its length.
+    /// </summary>
+    private class RewardVideo : MonoBehaviour
+    {
+        public Action Finish;
+        private float end;
+
+        private void Start()
+        {
+            end = Time.time + RewardVideoSeconds;
+        }
+
+        private void Update()
+        {
+            if (Time.time >= end)
+            {
+                Destroy(gameObject);
+                Finish();
+            }
         }
     }
 }
