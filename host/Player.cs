@@ -199,6 +199,24 @@ namespace Host
             return Math.Abs(x) < Screen.width;
         }
 
+        /// <summary>The last few different sounds, a repeated one counted: "orb countup serihu_ppp x12".</summary>
+        static string Sounds(List<AudioClip> clips)
+        {
+            var runs = new List<KeyValuePair<string, int>>();
+            foreach (AudioClip c in clips)
+            {
+                if (runs.Count > 0 && runs[runs.Count - 1].Key == c.name)
+                {
+                    runs[runs.Count - 1] = new KeyValuePair<string, int>(c.name, runs[runs.Count - 1].Value + 1);
+                }
+                else
+                {
+                    runs.Add(new KeyValuePair<string, int>(c.name, 1));
+                }
+            }
+            return string.Join(" ", runs.Skip(Math.Max(0, runs.Count - 5)).Select(r => r.Value > 1 ? r.Key + " x" + r.Value : r.Key));
+        }
+
         public string State()
         {
             var sb = new StringBuilder();
@@ -220,7 +238,7 @@ namespace Host
             {
                 sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "audio {0}: {1} {2} volume {3:0.00}{4}",
                     s.gameObject.name, s.clip != null ? s.clip.name : "-", s.isPlaying ? "playing" : "stopped", s.volume,
-                    s.OneShots.Count > 0 ? ", sounds " + string.Join(" ", s.OneShots.Skip(s.OneShots.Count - 5).Select(c => c.name)) : ""));
+                    s.OneShots.Count > 0 ? ", sounds " + Sounds(s.OneShots) : ""));
             }
             foreach (TextMeshProUGUI t in objects.Select(o => o.GetComponent<TextMeshProUGUI>()).Where(t => t != null && t.enabled && OnScreen(t) && !string.IsNullOrEmpty(t.text)))
             {
@@ -240,6 +258,19 @@ namespace Host
             {
                 Vector3 p = cam != null ? cam.WorldToScreenPoint(o.transform.position) : o.transform.position;
                 sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "orb at {0:0} {1:0}", p.x, p.y));
+            }
+            foreach (Button b in objects.Where(o => o.GetComponent<EventBalloons>() != null).Select(o => o.GetComponentInChildren<Button>()).Where(b => b != null))
+            {
+                Vector2 p = new Vector2(Screen.width / 2f, Screen.height / 2f);
+                for (Transform t = b.transform; t != null; t = t.parent)
+                {
+                    var rt = t as RectTransform;
+                    if (rt != null)
+                    {
+                        p += rt.anchoredPosition;
+                    }
+                }
+                sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "balloon {0} at {1:0} {2:0}", b.gameObject.name, p.x, p.y));
             }
             var buttons = objects.Select(o => o.GetComponent<Button>()).Where(b => b != null && b.enabled && b.interactable && OnScreen(b)).Select(b => b.gameObject.name);
             foreach (Toggle t in objects.Select(o => o.GetComponent<Toggle>()).Where(t => t != null && OnScreen(t)))

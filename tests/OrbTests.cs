@@ -39,7 +39,9 @@ namespace Tests
             string state = State();
             Assert.Contains("orbs owned: " + taken, state);
             Assert.Contains("text HeaderOrbText: " + taken, state);
-            Assert.Matches("sounds .*orb countup", state);
+            List<string> sounds = SeManager.Instance.GetComponent<AudioSource>().OneShots.Select(c => c.name).ToList();
+            Assert.Equal(taken, sounds.Count(n => n == NameSE.orb));
+            Assert.Equal(taken, sounds.Count(n => n == NameSE.countup));
             Assert.DoesNotContain(Orbs(state), o => Math.Abs(o.x - rested.x) < 2 && Math.Abs(o.y - rested.y) < 2);
             Assert.Empty(UnityEngine.Engine.Exceptions);
 
@@ -131,7 +133,7 @@ namespace Tests
         }
 
         /// <summary>The screen positions of the orbs that `state` lists.</summary>
-        internal static List<Vector2> Orbs(string state)
+        private static List<Vector2> Orbs(string state)
         {
             return Regex.Matches(state, @"^orb at (-?\d+) (-?\d+)", RegexOptions.Multiline)
                 .Select(m => new Vector2(float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture)))
