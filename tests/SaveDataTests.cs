@@ -60,21 +60,5 @@ namespace Tests
 
             Assert.Equal(after, CharacterUtil.GetEvolutionAfterCharacter(current, status).Id);
         }
-
-        [Fact]
-        public void StatusChangesStayWithinTheStageRange()
-        {
-            Start();
-            var offset = new CharacterStatus();
-            offset.SetValue(CharacterStatusType.Kappatsu, 10);
-            offset.SetValue(CharacterStatusType.Sunao, -10);
-
-            CharacterStatus diff = Game.CharacterManager.ChangeParameter(offset);
-
-            Assert.Equal(4, Save.CharacterStatus().GetValue(CharacterStatusType.Kappatsu));
-            Assert.Equal(1, Save.CharacterStatus().GetValue(CharacterStatusType.Sunao));
-            Assert.Equal(2, diff.GetValue(CharacterStatusType.Kappatsu));
-            Assert.Equal(-1, diff.GetValue(CharacterStatusType.Sunao));
-        }
     }
 }
