@@ -2,6 +2,7 @@
 // serialized field values and button wiring. It holds no game rule.
 using System;
 using System.Reflection;
+using naichilab;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
@@ -31,6 +32,19 @@ namespace Host
         {
             var go = Obj(name, parent, active);
             return go.GetComponent<RectTransform>() ?? go.AddComponent<RectTransform>();
+        }
+
+        /// <summary>A scene's 640x1136 canvas with the game's CanvasInitializer (camera, sorting layer and order).</summary>
+        public static RectTransform Canvas(string name, CanvasInitializer.Cameras camera, string sortingLayer, int sortingOrder)
+        {
+            RectTransform canvas = Rect(name);
+            Add<Canvas>(canvas.gameObject);
+            var init = Add<CanvasInitializer>(canvas.gameObject);
+            Set(init, "RenderCamera", camera);
+            Set(init, "SortingLayerName", sortingLayer);
+            Set(init, "SortingOrder", sortingOrder);
+            canvas.sizeDelta = new Vector2(Constants.RESOLUTION_X, Constants.RESOLUTION_Y);
+            return canvas;
         }
 
         public static T Add<T>(GameObject go) where T : Component

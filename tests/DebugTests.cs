@@ -36,7 +36,7 @@ namespace Tests
         /// <summary>The Debug window, opened from the header in debug mode.</summary>
         private void OpenDebugWindow()
         {
-            StartReturning(() => Game.IsDebugMode = true);
+            StartReturning(s => Game.IsDebugMode = true);
             Assert.True(Player.Click("HeaderButtonDebug"));
             Player.Wait(0.5f);
         }

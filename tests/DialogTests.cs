@@ -18,29 +18,9 @@ namespace Tests
     {
         private static readonly string[] FieldButtons = { "HomeButton", "ParkButton", "SweetsButton", "ShrineButton", "NeonTownButton" };
 
-        /// <summary>A returning player (no first-play help, tutorials seen) in the field, the save prepared before the start.</summary>
-        private void StartReturning(Action<ISaveData> prepare)
-        {
-            Start();
-            Player.Wait(0.1f);
-            Save.FirstPlayDone(true);
-            Save.TutorialShinkaDone(true);
-            Save.TutorialOdekakeDone(true);
-            prepare(Save);
-            Game.SceneSwitcher.LoadInitialScene();
-            Player.Wait(3);
-        }
-
         private IEnumerable<Dialogs> Dialogs
         {
             get { return Game.SceneSwitcher.GetCurrentDialogs(); }
-        }
-
-        /// <summary>The names listed after "buttons: " in the state.</summary>
-        private List<string> Buttons()
-        {
-            string line = State().Split('\n').Last(l => l.StartsWith("buttons: "));
-            return line.Substring("buttons: ".Length).Split(", ").ToList();
         }
 
         private static string TextOf(string name)

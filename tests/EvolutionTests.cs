@@ -14,19 +14,6 @@ namespace Tests
     /// </summary>
     public class EvolutionTests : GameTest
     {
-        /// <summary>A returning player (no first-play help) in the field, the save prepared before the start.</summary>
-        private void StartReturning(Action<ISaveData> prepare)
-        {
-            Start();
-            Player.Wait(0.1f);
-            Save.FirstPlayDone(true);
-            Save.TutorialShinkaDone(true);
-            Save.TutorialOdekakeDone(true);
-            prepare(Save);
-            Game.SceneSwitcher.LoadInitialScene();
-            Player.Wait(3);
-        }
-
         private IEnumerable<Dialogs> Dialogs
         {
             get { return Game.SceneSwitcher.GetCurrentDialogs(); }

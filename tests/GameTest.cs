@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Host;
 using naichilab;
 using Xunit;
@@ -44,6 +45,31 @@ namespace Tests
             Game.SceneSwitcher.LoadInitialScene();
             Player.Wait(3);
             return Player;
+        }
+
+        /// <summary>Starts a returning player (first play and tutorials done) in the Field; prepare runs on the
+        /// save before the field is entered.</summary>
+        protected Player StartReturning(Action<ISaveData> prepare = null, string lang = "ja_JP.UTF-8")
+        {
+            Start(null, lang);
+            Player.Wait(0.1f);
+            Save.FirstPlayDone(true);
+            Save.TutorialShinkaDone(true);
+            Save.TutorialOdekakeDone(true);
+            if (prepare != null)
+            {
+                prepare(Save);
+            }
+            Game.SceneSwitcher.LoadInitialScene();
+            Player.Wait(3);
+            return Player;
+        }
+
+        /// <summary>The names of the buttons the player can press now.</summary>
+        protected string[] Buttons()
+        {
+            string line = State().Split('\n').Last(l => l.StartsWith("buttons:"));
+            return line.Substring("buttons:".Length).Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
         }
 
         protected string State()

@@ -59,7 +59,7 @@ namespace Tests
         [InlineData(true, 120)]
         public void NoNotificationWhenTurnedOffOrWhenNoOrbIsMissing(bool notificationsOn, int orbsOnField)
         {
-            StartReturning(() =>
+            StartReturning(s =>
             {
                 Save.EnableNotification = notificationsOn;
                 Save.CurrentOrb("OrbGenerator_Standard", orbsOnField);

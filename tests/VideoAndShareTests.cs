@@ -187,7 +187,7 @@ namespace Tests
         [Fact]
         public void OnThePlanetTheShareTellsOfThePlanet()
         {
-            StartReturning(() => Save.CharacterId(CharacterId.c44_Satori));
+            StartReturning(s => Save.CharacterId(CharacterId.c44_Satori));
             Game.SceneSwitcher.ChangeWindow(Windows.Wakusei);
             Player.Wait(1);
 

@@ -13,28 +13,6 @@ namespace Tests
     /// </summary>
     public abstract class FieldTest : GameTest
     {
-        /// <summary>Starts a returning player straight in the Field; setup runs before the field is entered.</summary>
-        protected Player StartReturning(Action setup = null, string lang = "ja_JP.UTF-8")
-        {
-            Start(null, lang);
-            Player.Wait(0.1f);
-            Save.FirstPlayDone(true);
-            if (setup != null)
-            {
-                setup();
-            }
-            Game.SceneSwitcher.LoadInitialScene();
-            Player.Wait(3);
-            return Player;
-        }
-
-        /// <summary>The names of the buttons the player can press now.</summary>
-        protected string[] Buttons()
-        {
-            string line = State().Split('\n').Last(l => l.StartsWith("buttons:"));
-            return line.Substring("buttons:".Length).Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
-        }
-
         /// <summary>A balloon comes (as the event timer asks), is tapped, answered A and read to the end.</summary>
         protected void PlayEvent()
         {
@@ -63,7 +41,7 @@ namespace Tests
         [Fact]
         public void AfterTheSeventhEventTheFeatherTellsTheFirstLine()
         {
-            StartReturning(() => Save.EventPlayCount = 6);
+            StartReturning(s => Save.EventPlayCount = 6);
             PlayEvent();
             Player.Wait(1);
             Assert.Contains("WorldSerihuButtonHane", Buttons());
@@ -97,7 +75,7 @@ namespace Tests
         [InlineData(Fields.Park, "WorldSerihuButtonKarasu", "WorldSerihuButtonHane")]
         public void TheFieldPicksTheFeatherOrTheCrow(Fields field, string shown, string hidden)
         {
-            StartReturning(() =>
+            StartReturning(s =>
             {
                 Save.LastSelectedField(field);
                 Save.EventPlayCount = 7;
@@ -114,7 +92,7 @@ namespace Tests
         [InlineData(10, true)]
         public void TheNextLineWaitsForItsNumberOfEvents(int eventsPlayed, bool comes)
         {
-            StartReturning(() =>
+            StartReturning(s =>
             {
                 Save.WorldSerihuLastNumber = 1;
                 Save.EventPlayCount = eventsPlayed;
@@ -149,7 +127,7 @@ namespace Tests
         [Fact]
         public void UnclickedTheButtonLeavesAfterItsLifetime()
         {
-            StartReturning(() => Save.EventPlayCount = 7);
+            StartReturning(s => Save.EventPlayCount = 7);
             Game.WorldSerihuButtonManager.EventCountDown();
             Player.Wait(19);
             Assert.Contains("WorldSerihuButtonHane", Buttons());
@@ -162,7 +140,7 @@ namespace Tests
         [Fact]
         public void OpeningTheCollectionBookTakesTheButtonAway()
         {
-            StartReturning(() => Save.EventPlayCount = 7);
+            StartReturning(s => Save.EventPlayCount = 7);
             Game.WorldSerihuButtonManager.EventCountDown();
             Player.Wait(1);
             Assert.Contains("WorldSerihuButtonHane", Buttons());
@@ -176,7 +154,7 @@ namespace Tests
         [Fact]
         public void WhileTheStoryIsToldNoBalloonOrOrbComes()
         {
-            StartReturning(() => Save.EventPlayCount = 7);
+            StartReturning(s => Save.EventPlayCount = 7);
             Game.WorldSerihuButtonManager.EventCountDown();
             Player.Wait(1);
             Assert.True(Player.Click("WorldSerihuButtonHane"));

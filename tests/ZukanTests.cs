@@ -14,17 +14,6 @@ namespace Tests
     /// </summary>
     public class ZukanTests : GameTest
     {
-        /// <summary>A returning player in the field, the save prepared before the start.</summary>
-        private void StartReturning(Action<ISaveData> prepare, string lang = "ja_JP.UTF-8")
-        {
-            Start(null, lang);
-            Player.Wait(0.1f);
-            Save.FirstPlayDone(true);
-            prepare(Save);
-            Game.SceneSwitcher.LoadInitialScene();
-            Player.Wait(3);
-        }
-
         private void OpenBook()
         {
             Assert.True(Player.Click("FooterButtonDictionary"));

@@ -17,7 +17,7 @@ namespace Host
         /// <summary>The Debug window: save flags, owned orbs, status, forced form, delete-all and test notifications.</summary>
         static void Build_Debug_Prefs()
         {
-            RectTransform canvas = DebugCanvas("Debug_PrefsCanvas", 20);
+            RectTransform canvas = Kit.Canvas("Debug_PrefsCanvas", CanvasInitializer.Cameras.UI, "UI", 20);
 
             // The window's background: a debug-only panel (PanelDebugger tints it in debug mode).
             Image panel = Image("DebugPanel", canvas);
@@ -92,7 +92,7 @@ namespace Host
         /// <summary>Shows the boy, then a line and a random event balloon after a second.</summary>
         static void Build_Debug_EventBalloon()
         {
-            RectTransform canvas = DebugCanvas("Debug_EventBalloonCanvas", 10);
+            RectTransform canvas = Kit.Canvas("Debug_EventBalloonCanvas", CanvasInitializer.Cameras.UI, "UI", 10);
             DebugMessageWindow("Debug_EventBalloon", canvas, false);
 
             var manager = Make<Debug_EventBalloonSceneManager>("Debug_EventBalloonSceneManager");
@@ -115,24 +115,12 @@ namespace Host
         /// <summary>A message window writing five test pages; page feeds and the end are logged.</summary>
         static void Build_DebugMessageWindow()
         {
-            RectTransform canvas = DebugCanvas("DebugMessageWindowCanvas", 10);
+            RectTransform canvas = Kit.Canvas("DebugMessageWindowCanvas", CanvasInitializer.Cameras.UI, "UI", 10);
             var manager = Make<DebugMessageWindowSceneManager>("DebugMessageWindowSceneManager");
             MessageWindow window = DebugMessageWindow("DebugMessageWindow", canvas, true);
             ((UnityEvent)Get(window, "OnPageFeeded")).AddPersistentListener(manager, "OnPageChanged");
             ((UnityEvent)Get(window, "OnCompleted")).AddPersistentListener(manager, "OnTextWriteCompleted");
             Set(manager, "messageWindow", window);
-        }
-
-        /// <summary>A UI canvas drawn by the UI camera.</summary>
-        private static RectTransform DebugCanvas(string name, int sortingOrder)
-        {
-            RectTransform canvas = Rect(name);
-            Add<Canvas>(canvas.gameObject);
-            var init = Add<CanvasInitializer>(canvas.gameObject);
-            Set(init, "RenderCamera", CanvasInitializer.Cameras.UI);
-            Set(init, "SortingLayerName", "UI");
-            Set(init, "SortingOrder", sortingOrder);
-            return canvas;
         }
 
         /// <summary>

@@ -11,23 +11,10 @@ namespace Host
 {
     public static partial class SceneBuilders
     {
-        /// <summary>A scene's canvas with its CanvasInitializer (camera, sorting layer and order).</summary>
-        private static RectTransform DialogCanvas(string name, CanvasInitializer.Cameras camera, string sortingLayer, int sortingOrder)
-        {
-            RectTransform canvas = Kit.Rect(name);
-            Kit.Add<Canvas>(canvas.gameObject);
-            var init = Kit.Add<CanvasInitializer>(canvas.gameObject);
-            Kit.Set(init, "RenderCamera", camera);
-            Kit.Set(init, "SortingLayerName", sortingLayer);
-            Kit.Set(init, "SortingOrder", sortingOrder);
-            canvas.sizeDelta = new Vector2(Constants.RESOLUTION_X, Constants.RESOLUTION_Y);
-            return canvas;
-        }
-
         /// <summary>A dialog scene's canvas, drawn by the UI camera above the menu.</summary>
         private static RectTransform DialogRoot(string name)
         {
-            return DialogCanvas(name, CanvasInitializer.Cameras.UI, "UI", 20);
+            return Kit.Canvas(name, CanvasInitializer.Cameras.UI, "UI", 20);
         }
 
         /// <summary>A button whose click calls target.method, as a persistent listener would.</summary>

@@ -26,7 +26,7 @@ namespace Host
 
         private static void Build_Background_Evolution()
         {
-            RectTransform canvas = DialogCanvas("EvolutionCanvas", CanvasInitializer.Cameras.Stage, "Background", 0);
+            RectTransform canvas = Kit.Canvas("EvolutionCanvas", CanvasInitializer.Cameras.Stage, "Background", 0);
             var manager = Kit.Make<Background_EvolutionSceneManager>("Background_EvolutionSceneManager", canvas);
 
             // The background with its light animation, started by EvoAnimationBridge.StartBackgroundAnimation.
@@ -63,7 +63,7 @@ namespace Host
         /// <summary>The planet window's background; the window's buttons are the menu's footer.</summary>
         private static void Build_Background_Wakusei()
         {
-            RectTransform canvas = DialogCanvas("WakuseiCanvas", CanvasInitializer.Cameras.Stage, "Background", 0);
+            RectTransform canvas = Kit.Canvas("WakuseiCanvas", CanvasInitializer.Cameras.Stage, "Background", 0);
             Image background = Kit.Image("WakuseiBackground", canvas);
             background.sprite = Sprite.Create("bg_wakusei");
         }

@@ -38,12 +38,7 @@ namespace Host
         /// <summary>The field's picture on a canvas drawn by the stage camera, behind everything.</summary>
         private static void Fields_Background(string field)
         {
-            RectTransform canvas = Kit.Rect("BackgroundCanvas");
-            Kit.Add<Canvas>(canvas.gameObject);
-            var init = Kit.Add<CanvasInitializer>(canvas.gameObject);
-            Kit.Set(init, "RenderCamera", CanvasInitializer.Cameras.Stage);
-            Kit.Set(init, "SortingOrder", 0);
-            Kit.Set(init, "SortingLayerName", "Background");
+            RectTransform canvas = Kit.Canvas("BackgroundCanvas", CanvasInitializer.Cameras.Stage, "Background", 0);
 
             Image bg = Kit.Image("Background", canvas);
             bg.sprite = Kit.Sprite("bg_" + field);

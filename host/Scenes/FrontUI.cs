@@ -20,13 +20,7 @@ namespace Host
         static void Build_FrontUI_Menu()
         {
             // The canvas: 640x1136, drawn by the UI camera.
-            RectTransform canvas = Kit.Rect("FrontUI_MenuCanvas");
-            Kit.Add<Canvas>(canvas.gameObject);
-            var canvasInitializer = Kit.Add<CanvasInitializer>(canvas.gameObject);
-            Kit.Set(canvasInitializer, "RenderCamera", CanvasInitializer.Cameras.UI);
-            Kit.Set(canvasInitializer, "SortingLayerName", "UI");
-            Kit.Set(canvasInitializer, "SortingOrder", 10);
-            canvas.sizeDelta = new Vector2(Constants.RESOLUTION_X, Constants.RESOLUTION_Y);
+            RectTransform canvas = Kit.Canvas("FrontUI_MenuCanvas", CanvasInitializer.Cameras.UI, "UI", 10);
 
             var manager = Kit.Make<FrontUI_MenuSceneManager>("FrontUI_MenuSceneManager", canvas);
 

@@ -13,7 +13,7 @@ namespace Host
     {
         static void Build_SplashLogos()
         {
-            RectTransform canvas = Start_Canvas("Canvas", CanvasInitializer.Cameras.UI, 10, "UI");
+            RectTransform canvas = Kit.Canvas("Canvas", CanvasInitializer.Cameras.UI, "UI", 10);
             Image logo = Kit.Image("Logo", canvas);
             var viewer = Kit.Add<LogoViewer>(logo.gameObject);
             Kit.Set(viewer, "LogoImages", new List<Sprite> { Kit.Sprite("logo_naichilab") });
@@ -26,7 +26,7 @@ namespace Host
 
         static void Build_Opening()
         {
-            RectTransform canvas = Start_Canvas("Canvas", CanvasInitializer.Cameras.UI, 10, "UI");
+            RectTransform canvas = Kit.Canvas("Canvas", CanvasInitializer.Cameras.UI, "UI", 10);
 
             // One picture per page; the manager slides the current one to x = 0 and the others to -640.
             var panels = new List<RectTransform>();
@@ -52,18 +52,6 @@ namespace Host
             window.GetOnCompletedUnityEvent().AddListener(manager.OnWriteCompleted);
 
             Kit.Button("SkipButton", canvas, manager.OnSkipButtonPressed);
-        }
-
-        /// <summary>A Canvas with the game's CanvasInitializer, as every scene's canvas carries.</summary>
-        private static RectTransform Start_Canvas(string name, CanvasInitializer.Cameras camera, int sortingOrder, string sortingLayer)
-        {
-            RectTransform rt = Kit.Rect(name);
-            Kit.Add<Canvas>(rt.gameObject);
-            var init = Kit.Add<CanvasInitializer>(rt.gameObject);
-            Kit.Set(init, "RenderCamera", camera);
-            Kit.Set(init, "SortingOrder", sortingOrder);
-            Kit.Set(init, "SortingLayerName", sortingLayer);
-            return rt;
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace Host
     {
         private static void Build_Background_Zukan()
         {
-            RectTransform root = DialogCanvas("ZukanCanvas", CanvasInitializer.Cameras.UI, "UI", 5);
+            RectTransform root = Kit.Canvas("ZukanCanvas", CanvasInitializer.Cameras.UI, "UI", 5);
             Kit.Make<Background_ZukanSceneManager>("Background_ZukanSceneManager", root);
 
             RectTransform tabRoot = Kit.Rect("ZukanTab", root);
