@@ -102,6 +102,7 @@ namespace naichilab
         {
             SingletonMonoBehaviour<SeManager>.Instance.Play("button");
             GameManager.Instance.SceneSwitcher.ChangeField(f);
+            SingletonMonoBehaviour<FrontUI_MenuSceneManager>.Instance.WriteCurrentField();
         }
         #endregion
     }

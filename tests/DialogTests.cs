@@ -51,6 +51,7 @@ namespace Tests
             Assert.False(SceneManager.GetSceneByName("Background_Home").isLoaded);
             string state = State();
             Assert.Contains("audio BgmManager: Park playing", state);
+            Assert.Contains("text MessageText: むすこは こうえん に います。", state);
             Assert.Equal(60, Game.OrbGenerator.GetOrbNumber().FieldChangeOrb);
             Assert.DoesNotContain("FooterButtonField", Buttons());
             Assert.Matches(@"text RemainTimeText: 0[45]:\d\d", state);
