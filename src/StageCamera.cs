@@ -26,12 +26,6 @@ namespace naichilab
         /// </summary>
         public void Zoom(Vector2 center, float ratio)
         {
-            if (ratio <= 0)
-            {
-                MyLogger.LogWarning("StageCamera.Zoom : ratio should be grater than 0. " + ratio);
-                ratio = 1;
-            }
-
             // ズーム前の状態を覚えておく（ズーム中に呼ばれた場合は最初の状態のまま）
             if (!zoomed)
             {
