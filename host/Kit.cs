@@ -149,10 +149,5 @@ namespace Host
             }
             return t;
         }
-
-        public static Sprite Sprite(string name)
-        {
-            return UnityEngine.Sprite.Create(name);
-        }
     }
 }

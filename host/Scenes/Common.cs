@@ -54,7 +54,7 @@ namespace Host
             GameObject finger = Kit.Obj("Finger");
             finger.tag = "Finger";
             finger.transform.position = new Vector3(-640, 0, 0);
-            Kit.Add<SpriteRenderer>(finger).sprite = Kit.Sprite("finger");
+            Kit.Add<SpriteRenderer>(finger).sprite = Sprite.Create("finger");
             var fingerCollider = Kit.Add<SphereCollider>(finger);
             fingerCollider.isTrigger = true;
             fingerCollider.radius = Common_FingerRadius;
@@ -66,7 +66,7 @@ namespace Host
             // OrbTarget: follows the touch too (Vacuum).
             GameObject target = Kit.Obj("OrbTarget");
             target.transform.position = new Vector3(-640, 0, 0);
-            Kit.Add<SpriteRenderer>(target).sprite = Kit.Sprite("orb_target");
+            Kit.Add<SpriteRenderer>(target).sprite = Sprite.Create("orb_target");
             Kit.Add<OrbTarget>(target);
 
             // The orb goal: at the header's orb counter, where OrbGeneratorManager sends gained orbs.
@@ -138,7 +138,7 @@ namespace Host
         {
             GameObject go = Kit.Obj("Character", origin.transform);
             go.transform.localPosition = new Vector3(320, 30, 0);
-            Kit.Add<SpriteRenderer>(go).sprite = Kit.Sprite("character");
+            Kit.Add<SpriteRenderer>(go).sprite = Sprite.Create("character");
             var anim = Kit.Add<Animator>(go);
             var controllers = Kit.Add<CharacterAnimatorControllerManager>(go);
             foreach (string n in new[] { "Tamago", "Himawari", "Tsukushi", "Masaru", "Jimmy", "Fujitsubo", "Taiyo", "Bunbun", "Hedoro", "Satori", "Futsuu" })
@@ -177,7 +177,7 @@ namespace Host
             // No OrbMove on the prefab: OrbMoveFactory adds the move (with its own gravity) per orb, so the
             // engine's gravity is off. Drag 2 is what OrbMove's and Orb's force formulas are written for.
             GameObject orb = GameObject.CreatePrefab("Orb");
-            Kit.Add<SpriteRenderer>(orb).sprite = Kit.Sprite("orb");
+            Kit.Add<SpriteRenderer>(orb).sprite = Sprite.Create("orb");
             var body = Kit.Add<Rigidbody>(orb);
             body.mass = 1;
             body.drag = 2;

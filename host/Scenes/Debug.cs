@@ -21,7 +21,7 @@ namespace Host
 
             // The window's background: a debug-only panel (PanelDebugger tints it in debug mode).
             Image panel = Image("DebugPanel", canvas);
-            panel.sprite = Sprite("BackGroundForDebug");
+            panel.sprite = UnityEngine.Sprite.Create("BackGroundForDebug");
             Add<PanelDebugger>(panel.gameObject);
             Add<DebugObject>(Text("DebugTitle", panel, "DEBUG").gameObject);
 
@@ -156,7 +156,7 @@ namespace Host
             root.anchoredPosition = new Vector2(-Constants.RESOLUTION_X / 2, -Constants.RESOLUTION_Y / 2 + Constants.STAGEPANEL_BOTTOM_OFFSET_Y);
             var balloons = Add<EventBalloons>(root.gameObject);
             Button balloon = Button("Debug_BalloonButton", root);
-            balloon.image.sprite = Sprite("EventBalloon");
+            balloon.image.sprite = UnityEngine.Sprite.Create("EventBalloon");
             Set(balloons, "BalloonButton", balloon);
             return balloons;
         }

@@ -41,7 +41,7 @@ namespace Host
             RectTransform canvas = Kit.Canvas("BackgroundCanvas", CanvasInitializer.Cameras.Stage, "Background", 0);
 
             Image bg = Kit.Image("Background", canvas);
-            bg.sprite = Kit.Sprite("bg_" + field);
+            bg.sprite = Sprite.Create("bg_" + field);
         }
     }
 }

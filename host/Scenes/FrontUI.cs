@@ -31,7 +31,7 @@ namespace Host
             header.sizeDelta = new Vector2(Constants.RESOLUTION_X, Constants.STAGEPANEL_TOP_OFFSET_Y);
 
             Image headerOrbIcon = Kit.Image("HeaderOrbIcon", header);
-            headerOrbIcon.sprite = Kit.Sprite("Orb");
+            headerOrbIcon.sprite = Sprite.Create("Orb");
             FrontUIParts.RectOf(headerOrbIcon).anchoredPosition = new Vector2(130, 0);
             TextMeshProUGUI headerOrbText = FrontUIParts.Label("HeaderOrbText", header, "0", new Vector2(178, 0));
             TextMeshProUGUI orbNumberForEvolutionText = FrontUIParts.Label("OrbNumberForEvolutionText", header, "", new Vector2(250, 0));
@@ -104,7 +104,7 @@ namespace Host
             Kit.Set(remainTime, "RemainTimeRect", remainTimeRect);
             Kit.Set(remainTime, "RemainTimeText", remainTimeText);
             Kit.Set(remainTime, "FieldImage", fieldButton.image.sprite);
-            Kit.Set(remainTime, "EmptyFieldImage", Kit.Sprite("FieldEmpty"));
+            Kit.Set(remainTime, "EmptyFieldImage", Sprite.Create("FieldEmpty"));
 
             // Event: the two answers, each with its text and, once answered, the status it gave.
             RectTransform eventPanel = FrontUIParts.Panel("EventButtonsPanel", footer, false);
@@ -166,7 +166,7 @@ namespace Host
                 TextMeshProUGUI text = Label(textName, windowImage, "", Vector2.zero);
                 text.alignment = TextAlignmentOptions.TopLeft;
                 Image indicatorImage = Kit.Image(indicatorName, windowImage);
-                indicatorImage.sprite = Kit.Sprite("NextIndicater");
+                indicatorImage.sprite = Sprite.Create("NextIndicater");
                 RectOf(indicatorImage).anchoredPosition = new Vector2(280, -60);
                 Kit.Add<NextIndicater>(indicatorImage.gameObject);
 
@@ -195,9 +195,9 @@ namespace Host
                 Animator karasu = SlidingObject("Karasu", root, hidden, shown, "In", "Out");
                 Animator hane = SlidingObject("Hane", root, hidden, shown, "In", "Out");
                 Button karasuButton = Kit.Button("WorldSerihuButtonKarasu", karasu, worldSerihu.ButtonClicked);
-                karasuButton.image.sprite = Kit.Sprite("Karasu");
+                karasuButton.image.sprite = Sprite.Create("Karasu");
                 Button haneButton = Kit.Button("WorldSerihuButtonHane", hane, worldSerihu.ButtonClicked);
-                haneButton.image.sprite = Kit.Sprite("Hane");
+                haneButton.image.sprite = Sprite.Create("Hane");
 
                 Kit.Set(worldSerihu, "karasuAnim", karasu);
                 Kit.Set(worldSerihu, "haneAnim", hane);
@@ -214,7 +214,7 @@ namespace Host
                 Animator anim = SlidingObject("Douga", canvas, hidden, shown, "Down", "Up");
                 var douga = Kit.Add<DougaButton>(anim.gameObject);
                 Button button = Kit.Button("DougaButton", anim, douga.ButtonClicked);
-                button.image.sprite = Kit.Sprite("DougaButton");
+                button.image.sprite = Sprite.Create("DougaButton");
 
                 Kit.Set(douga, "anim", anim);
                 Kit.Set(douga, "button", button);
@@ -231,7 +231,7 @@ namespace Host
                 root.anchoredPosition = new Vector2(-Constants.RESOLUTION_X / 2, -Constants.RESOLUTION_Y / 2 + Constants.STAGEPANEL_BOTTOM_OFFSET_Y);
                 var balloons = Kit.Add<EventBalloons>(root.gameObject);
                 Button balloon = Kit.Button("BalloonButton", root);
-                balloon.image.sprite = Kit.Sprite("EventBalloon");
+                balloon.image.sprite = Sprite.Create("EventBalloon");
                 Kit.Set(balloons, "BalloonButton", balloon);
             }
 
@@ -300,7 +300,7 @@ namespace Host
                 RectTransform rect = LeftAnchored(button);
                 rect.anchoredPosition = position;
                 rect.sizeDelta = new Vector2(300, 100);
-                button.image.sprite = Kit.Sprite("ButtonBase");
+                button.image.sprite = Sprite.Create("ButtonBase");
                 TextMeshProUGUI text = Label(textName ?? name + "Text", button, "", Vector2.zero);
                 text.alignment = TextAlignmentOptions.Center;
                 Kit.Set(button, "_rectTransformTextRoot", text.GetComponent<RectTransform>());
@@ -314,7 +314,7 @@ namespace Host
                 {
                     LeftAnchored(button);
                 }
-                button.image.sprite = Kit.Sprite(sprite);
+                button.image.sprite = Sprite.Create(sprite);
             }
 
             /// <summary>A text with its RectTransform.</summary>

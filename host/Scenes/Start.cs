@@ -16,7 +16,7 @@ namespace Host
             RectTransform canvas = Kit.Canvas("Canvas", CanvasInitializer.Cameras.UI, "UI", 10);
             Image logo = Kit.Image("Logo", canvas);
             var viewer = Kit.Add<LogoViewer>(logo.gameObject);
-            Kit.Set(viewer, "LogoImages", new List<Sprite> { Kit.Sprite("logo_naichilab") });
+            Kit.Set(viewer, "LogoImages", new List<Sprite> { Sprite.Create("logo_naichilab") });
         }
 
         static void Build_Title()
@@ -34,7 +34,7 @@ namespace Host
             for (int i = 1; i <= 4; i++)
             {
                 Image panel = Kit.Image("Image" + i.ToString("00"), images);
-                panel.sprite = Kit.Sprite("opening_" + i.ToString("00"));
+                panel.sprite = Sprite.Create("opening_" + i.ToString("00"));
                 var rt = panel.GetComponent<RectTransform>();
                 rt.anchoredPosition = new Vector2(-640, 0);
                 panels.Add(rt);
@@ -63,7 +63,7 @@ namespace Host
             Button frame = Kit.Button(name, parent);
             TextMeshProUGUI text = Kit.Text("MessageText", frame);
             Image next = Kit.Image("NextIndicater", frame);
-            next.sprite = Kit.Sprite("next_indicater");
+            next.sprite = Sprite.Create("next_indicater");
             Kit.Add<NextIndicater>(next.gameObject);
 
             var window = Kit.Add<MessageWindow>(frame.gameObject);
