@@ -197,7 +197,7 @@ namespace naichilab
             this.eventProcessing = false;
             SingletonMonoBehaviour<GameManager>.Instance.SceneSwitcher.UpdateEvoInfo();
             SingletonMonoBehaviour<GameManager>.Instance.OrbGenerator.SetOrbVisible(true);
-            SingletonMonoBehaviour<GameManager>.Instance.OrbGenerateTimer.EnableGenerating(true);
+            SingletonMonoBehaviour<GameManager>.Instance.OrbGenerateTimer.EnableGenerating(SingletonMonoBehaviour<GameManager>.Instance.SaveData.OrbGenerate());
             SingletonMonoBehaviour<Finger>.Instance.SetEnable(true);
             SingletonMonoBehaviour<GameManager>.Instance.SaveData.EventPlayCount++;
             UnityEngine.Analytics.Analytics.CustomEvent("EventFinished", new Dictionary<string, object>

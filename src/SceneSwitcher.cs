@@ -603,10 +603,10 @@ namespace naichilab
 
             //　フィールド表示中ならオーブ生成タイマーを有効にする
             Windows? w = SingletonMonoBehaviour<GameManager>.Instance.SceneSwitcher.GetCurrentWindow();
-            // Orbs keep being generated while a dialog covers the Field window.
+            // Orbs keep being generated (when enabled) while a dialog covers the Field window.
             if (w != null && w == Windows.Field)
             {
-                GameManager.Instance.OrbGenerateTimer.EnableGenerating(true);
+                GameManager.Instance.OrbGenerateTimer.EnableGenerating(GameManager.Instance.SaveData.OrbGenerate());
             }
 
             // Finger input stays off while any dialog is open; CloseDialog turns it back on.
@@ -641,7 +641,7 @@ namespace naichilab
             Windows? w = SingletonMonoBehaviour<GameManager>.Instance.SceneSwitcher.GetCurrentWindow();
             if (w != null && w == Windows.Field)
             {
-                GameManager.Instance.OrbGenerateTimer.EnableGenerating(true);
+                GameManager.Instance.OrbGenerateTimer.EnableGenerating(GameManager.Instance.SaveData.OrbGenerate());
             }
 
             // Finger is turned back on even when the current window is not Field.

@@ -64,6 +64,26 @@ namespace Tests
             Assert.True(flag());
         }
 
+        [Fact]
+        public void WithOrbGenerationOffTheFieldGetsNoNewOrbs()
+        {
+            OpenDebugWindow();
+            Assert.True(Player.Toggle("OrbDontGenerateToggle"));
+            Assert.True(Player.Click("FooterButtonDictionary"));
+            Player.Wait(1);
+            Assert.True(Player.Click("FooterButtonDictionary"));
+            Player.Wait(1);
+            Assert.Equal(Windows.Field, Game.SceneSwitcher.GetCurrentWindow());
+            int orbs = Game.OrbGenerator.GetOrbNumber().StandardOrb;
+
+            Player.Wait(10);
+            Assert.True(Player.Click("FooterButtonStatus"));
+            Assert.True(Player.Click("FooterButtonStatus"));
+            Player.Wait(10);
+
+            Assert.Equal(orbs, Game.OrbGenerator.GetOrbNumber().StandardOrb);
+        }
+
         [Theory]
         [InlineData("1234", 1234)]
         [InlineData("abc", 0)]
