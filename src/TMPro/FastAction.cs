@@ -46,9 +46,11 @@ namespace TMPro
 		public void Call()
 		{
 			// The loop walks the list from First, following Next after each call.
-			for (LinkedListNode<Action> curr = delegates.First;
-				curr != null; curr = curr.Next)
+			for (LinkedListNode<Action> curr = delegates.First, next = null;
+				curr != null; curr = curr.List != null ? curr.Next : next)
 			{
+				// A listener that removed itself has no Next, so the walk goes on from the node read before the call.
+				next = curr.Next;
 				curr.Value();
 			}
 		}
@@ -82,9 +84,11 @@ namespace TMPro
 
 		public void Call(A a)
 		{
-			for (LinkedListNode<Action<A>> curr = delegates.First;
-				curr != null; curr = curr.Next)
+			for (LinkedListNode<Action<A>> curr = delegates.First, next = null;
+				curr != null; curr = curr.List != null ? curr.Next : next)
 			{
+				// A listener that removed itself has no Next, so the walk goes on from the node read before the call.
+				next = curr.Next;
 				// Each listener receives the same argument value.
 				curr.Value(a);
 			}
@@ -120,9 +124,11 @@ namespace TMPro
 
 		public void Call(A a, B b)
 		{
-			for (LinkedListNode<Action<A, B>> curr = delegates.First;
-				curr != null; curr = curr.Next)
+			for (LinkedListNode<Action<A, B>> curr = delegates.First, next = null;
+				curr != null; curr = curr.List != null ? curr.Next : next)
 			{
+				// A listener that removed itself has no Next, so the walk goes on from the node read before the call.
+				next = curr.Next;
 				// Listeners run in the order they were added, each receiving a and b.
 				curr.Value(a, b);
 			}
@@ -157,9 +163,11 @@ namespace TMPro
 
 		public void Call(A a, B b, C c)
 		{
-			for (LinkedListNode<Action<A, B, C>> curr = delegates.First;
-				curr != null; curr = curr.Next)
+			for (LinkedListNode<Action<A, B, C>> curr = delegates.First, next = null;
+				curr != null; curr = curr.List != null ? curr.Next : next)
 			{
+				// A listener that removed itself has no Next, so the walk goes on from the node read before the call.
+				next = curr.Next;
 				// Each listener receives a, b and c in the order they were added.
 				curr.Value(a, b, c);
 			}
