@@ -35,14 +35,14 @@ namespace naichilab
 
         private void Start()
         {
-            if (RandomizeStatusBeforeEvolution)
-            {
-                this.RandomizeStatus();
-            }
-
             if (SetCharacterIdBeforeEvolution)
             {
                 GameManager.Instance.SaveData.CharacterId(this.BeforeEvolution);
+            }
+
+            if (RandomizeStatusBeforeEvolution)
+            {
+                this.RandomizeStatus();
             }
 
             StartCoroutine(this.nextScene());

@@ -24,7 +24,7 @@ namespace naichilab
         private void InitEventQueue()
         {
             var wkList = new List<EventScriptableObject>();
-            foreach (var ev in Events)
+            foreach (var ev in Events ?? Enumerable.Empty<EventScriptableObject>())
             {
                 if (!ev.Enabled)
                 {

@@ -120,5 +120,11 @@ namespace naichilab
         {
             Check();
         }
+
+        private void OnDisable()
+        {
+            // 非アクティブになるとコルーチンは止まるので、参照も外して次のCheckで再開できるようにする
+            this.RemainTimeCoroutine = null;
+        }
     }
 }

@@ -158,7 +158,7 @@ namespace naichilab
             float beforeSeconds = last.Hour * 60 * 60 + last.Minute * 60 + last.Second;
             float nowSeconds = now.Hour * 60 * 60 + now.Minute * 60 + now.Second;
 
-            float passedSeconds = nowSeconds - beforeSeconds;
+            float passedSeconds = nowSeconds - beforeSeconds + (float)(now.Date - last.Date).TotalSeconds;
             if (passedSeconds < 0)
             {
                 passedSeconds += 24 * 60 * 60;

@@ -19,7 +19,7 @@ namespace naichilab
             {
                 // Matches by sprite name only, so any sprite with that name is treated the same
                 // way.
-                if (image.sprite.name == SPRITENAME)
+                if (image.sprite != null && image.sprite.name == SPRITENAME)
                 {
                     if (SingletonMonoBehaviour<GameManager>.Instance.IsDebugMode)
                     {

@@ -149,7 +149,7 @@ namespace naichilab
             list.Add(new Serihu(86, F.Neon, C.Mas, I.Exclamation, LanguageDetecter.IsJapanese ? "ゴミを ひろって ゴミばこへ もっていっています いいこだね" : "He's picking up the garbage and putting it in the can. Good boy."));
             list.Add(new Serihu(87, F.Neon, C.Mas, I.Exclamation, LanguageDetecter.IsJapanese ? "じぶんの ひかりで ネオンかんばんの いちぶに なっています" : "He became part of the neon sign with his own light!"));
             list.Add(new Serihu(88, F.Neon, C.Fuj, I.Question, LanguageDetecter.IsJapanese ? "みちばたの ゴミと じぶんを かさねています" : "On the side of the road he is stacking up the trash and himself!"));
-            list.Add(new Serihu(89, F.Neon, C.Jim | C.Fuj, I.Question, LanguageDetecter.IsJapanese ? "ゴミを ひろって もっていくような せいかくでは ないようです" : "On the side of the road he is stacking up the trash and himself!"));
+            list.Add(new Serihu(89, F.Neon, C.Jim | C.Fuj, I.Question, LanguageDetecter.IsJapanese ? "ゴミを ひろって もっていくような せいかくでは ないようです" : "He doesn't seem like the type to pick up the garbage and take it away."));
             list.Add(new Serihu(90, F.Neon, C.Fuj, I.Question, LanguageDetecter.IsJapanese ? "ゴミに まぎれています ひろわれるのを まっている？" : "He's wrapped up in the trash. Is he waiting to be picked up?"));
             list.Add(new Serihu(91, F.Neon, C.Jim, I.Question, LanguageDetecter.IsJapanese ? "どうろに ねころがっています" : "The boy is laying out on the street."));
             list.Add(new Serihu(92, F.Neon, C.Jim, I.Exclamation, LanguageDetecter.IsJapanese ? "ネオンがいの ふんいきに けおされています" : "The air of the neon street overwhelms the boy."));

@@ -41,6 +41,20 @@ namespace Tests
             Player.Wait(0.5f);
         }
 
+        [Fact]
+        public void ThePanelDebuggerLeavesAnImageWithoutASpriteAlone()
+        {
+            OpenDebugWindow();
+            var plain = new UnityEngine.GameObject("PlainPanel").AddComponent<UnityEngine.UI.Image>();
+            plain.gameObject.AddComponent<PanelDebugger>();
+
+            Player.Frame();
+
+            Assert.Empty(UnityEngine.Engine.Exceptions);
+            Assert.Equal(UnityEngine.Color.white, plain.color);
+            Assert.NotEqual(UnityEngine.Color.white, Host.Player.Find<UnityEngine.UI.Image>("DebugPanel").color);
+        }
+
         [Theory]
         [InlineData("FirstPlayDoneToggle")]
         [InlineData("OrbDontGenerateToggle")]

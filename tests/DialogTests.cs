@@ -93,6 +93,26 @@ namespace Tests
         }
 
         [Fact]
+        public void TheFieldButtonUnlocksAfterItsBadgeWasHiddenWhileTheLockRan()
+        {
+            StartReturning(s =>
+            {
+                s.CharacterId(CharacterId.c21_Himawari);
+                s.LastFieldChanged(DateTime.Now.AddSeconds(-100));
+            });
+            GameObject badge = Player.Find<FrontUIRemainTimeController>("FieldChangeRemainTime").gameObject;
+            badge.SetActive(false);
+            badge.SetActive(true);
+
+            // The lock runs out; the next window change checks it again.
+            Save.LastFieldChanged(DateTime.Now.AddSeconds(-400));
+            Assert.True(Player.Click("FooterButtonDictionary"));
+            Player.Wait(0.2f);
+
+            Assert.True(Player.Find<Button>("FooterButtonField").interactable);
+        }
+
+        [Fact]
         public void TheDialogGuardsTheFieldsWhileTheLockRuns()
         {
             StartReturning(s =>

@@ -36,6 +36,12 @@ namespace Tests
             Assert.Empty(NotificationManager.Scheduled);
             Assert.InRange(Game.OrbGenerator.GetOrbNumber().StandardOrb, standard + 10, standard + 11);
 
+            // A day and five minutes away: the whole day counts too, so the field fills up to the cap.
+            Player.Pause(true);
+            Save.LastUpdated(DateTime.Now.AddDays(-1).AddMinutes(-5));
+            Player.Pause(false);
+            Assert.Equal(120, Game.OrbGenerator.GetOrbNumber().StandardOrb);
+
             Start();
             Assert.Equal(17, Save.PossessionOrb());
         }
