@@ -58,7 +58,7 @@ namespace naichilab
         void Awake()
         {
             IsDebugMode = false;
-            if ((GetComponent<SaveData>() as SaveData).ForceDebug)
+            if (GetComponent<SaveData>().ForceDebug)
             {
                 IsDebugMode = true;
             }

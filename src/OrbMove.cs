@@ -63,9 +63,7 @@ namespace naichilab
         {
             // 重力
             var rbody = GetComponent<Rigidbody>();
-            float drag = rbody.drag;
             float mass = rbody.mass;
-            float acceleration = mass * Mathf.Pow(drag, 2) / 4;
 
             // E.g. mass 1 with a 0.02 s step gives a downward force of 200.
             Vector3 gravity = mass * new Vector3(0, -1, 0) * 10000 * Time.fixedDeltaTime;

@@ -28,7 +28,7 @@ namespace naichilab
 			this.text.text = text;
 			int num = this.CountLines(text);
 			// Each line adds 35 units to a base of 85, so three lines give 85 + 35 × 3 = 190.
-			this.LayoutElement.preferredHeight = (float)(85 + 35 * num);
+			this.LayoutElement.preferredHeight = 85 + 35 * num;
 		}
 
 		/// <summary>
@@ -42,7 +42,7 @@ namespace naichilab
 			{
 				while (stringReader.Peek() > -1)
 				{
-					string value = stringReader.ReadLine();
+					stringReader.ReadLine();
 					num++;
 				}
 			}

@@ -10,7 +10,7 @@ namespace naichilab
 	{
 		private void Awake()
 		{
-			RectTransform component = base.GetComponent<RectTransform>();
+			RectTransform component = GetComponent<RectTransform>();
 			component.localScale = new Vector3(1f, 1f, 1f);
 			component.anchorMin = new Vector2(0f, 0f);
 			component.anchorMax = new Vector2(1f, 1f);
