@@ -32,8 +32,8 @@ namespace naichilab
         // Use this for initialization
         void Start()
         {
-            var name = CharacterUtil.GetFieldName(TargetField);
-            StageNameText.text = name;
+            var fieldName = CharacterUtil.GetFieldName(TargetField);
+            StageNameText.text = fieldName;
 
             var cso = GameManager.Instance.CharacterScriptableObjectManager.GetCurrentCharacter();
             var currentStage = cso.Stage;

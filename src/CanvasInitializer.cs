@@ -38,10 +38,10 @@ namespace naichilab
             canvas.sortingLayerName = SortingLayerName;
             canvas.sortingOrder = SortingOrder;
 
-            StartCoroutine(Coroutine());
+            StartCoroutine(SwitchToWorldSpace());
         }
 
-        IEnumerator Coroutine()
+        IEnumerator SwitchToWorldSpace()
         {
             yield return new WaitForEndOfFrame();
             // 1フレーム後にRenderModeをWorldSpaceに切り替える

@@ -70,14 +70,14 @@ namespace naichilab
                         var c = GameManager.Instance.SerihuDictionary.Convert(cid);
 
                         // 台詞を取得
-                        var v = GameManager.Instance.SerihuDictionary.Get(f, c);
+                        var serihu = GameManager.Instance.SerihuDictionary.Get(f, c);
 
                         // 台詞をセットして表示
-                        GameManager.Instance.MessageWindowManager.Write(v.Text);
+                        GameManager.Instance.MessageWindowManager.Write(serihu.Text);
 
                         // リアクションアイコンを表示
-                        var name = GameManager.Instance.SerihuDictionary.GetTriggerName(v.Icon);
-                        EffectAnimator.SetTrigger(name);
+                        var triggerName = GameManager.Instance.SerihuDictionary.GetTriggerName(serihu.Icon);
+                        EffectAnimator.SetTrigger(triggerName);
 
                         SingletonMonoBehaviour<SeManager>.Instance.Play("musuko");
                     }

@@ -52,17 +52,17 @@ namespace naichilab
 		{
 			// 増える前の値をキープしておく
 			CharacterScriptableObject currentCharacter = GameManager.Instance.CharacterScriptableObjectManager.GetCurrentCharacter();
-			CharacterStatus st1 = GameManager.Instance.SaveData.CharacterStatus();
+			CharacterStatus beforeStatus = GameManager.Instance.SaveData.CharacterStatus();
 
 			// ステータスの加算
-			CharacterStatus st2 = st1 + offset;
+			CharacterStatus addedStatus = beforeStatus + offset;
 
 			// 驚異的な差があるとバグると思うので、範囲補正をかける
-			CharacterStatus st3 = CharacterUtil.CorrectStatusRange(currentCharacter.Stage, st2);
+			CharacterStatus correctedStatus = CharacterUtil.CorrectStatusRange(currentCharacter.Stage, addedStatus);
 
 			// 保存して、今回の増減値を返す
-			GameManager.Instance.SaveData.CharacterStatus(st3);
-			CharacterStatus diff = st3 - st1;
+			GameManager.Instance.SaveData.CharacterStatus(correctedStatus);
+			CharacterStatus diff = correctedStatus - beforeStatus;
 
 			return diff;
 		}

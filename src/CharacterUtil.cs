@@ -121,8 +121,8 @@ namespace naichilab
 			}
 
 			// クリアごとに玉の数を減らす
-			int part2ClearCount = GameManager.Instance.SaveData.ClearCount;
-			int reduceAmount = part2ClearCount * 5;
+			int clearCount = GameManager.Instance.SaveData.ClearCount;
+			int reduceAmount = clearCount * 5;
 
 			if (reduceAmount > 50)
 			{
@@ -213,8 +213,8 @@ namespace naichilab
 		public static CharacterScriptableObject GetEvolutionAfterCharacter(CharacterScriptableObject current, CharacterStatus st)
 		{
 			int threshold = GetThresholdStatus(current.Stage);
-			bool fastAverage		= st.AverageIsAbove(threshold);		// ステータスの平均値が真ん中より大きいか
-			bool slowAverage		= st.AverageLowerThan(threshold);	// ステータスの平均値が真ん中未満か
+			bool highAverage		= st.AverageIsAbove(threshold);		// ステータスの平均値が真ん中より大きいか
+			bool lowAverage		= st.AverageLowerThan(threshold);	// ステータスの平均値が真ん中未満か
 
 			CharacterScriptableObject next;
 
@@ -224,7 +224,7 @@ namespace naichilab
 				// たまご
 				case CharacterId.c11_Tamago:
 					// ステータスが低い場合
-					if (slowAverage)
+					if (lowAverage)
 					{
 						next = GameManager.Instance.CharacterScriptableObjectManager.Get(CharacterId.c22_Tsukushi);
 					}
@@ -240,12 +240,12 @@ namespace naichilab
 				case CharacterId.c21_Himawari:
 				case CharacterId.c22_Tsukushi:
 					// ステータスが高い場合
-					if (fastAverage)
+					if (highAverage)
 					{
 						next = GameManager.Instance.CharacterScriptableObjectManager.Get(CharacterId.c31_Masaru);
 					}
 					// ステータスが低い場合
-					else if(slowAverage)
+					else if(lowAverage)
 					{
 						next = GameManager.Instance.CharacterScriptableObjectManager.Get(CharacterId.c32_Jimmy);
 					}

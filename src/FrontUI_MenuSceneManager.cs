@@ -266,7 +266,7 @@ namespace naichilab
 
             //analyticsに進化結果を送信
 
-            string name = "Evolved_" + afterCharacterSO.Stage;
+            string eventName = "Evolved_" + afterCharacterSO.Stage;
 
             Dictionary<string, object> evolutionProperties = new Dictionary<string, object>();
             evolutionProperties.Add("before", beforeCharacter.Id.ToString().ToLower());
@@ -277,7 +277,7 @@ namespace naichilab
             evolutionProperties.Add("sunao", beforeCharacterStatus.GetValue(CharacterStatusType.Sunao));
             evolutionProperties.Add("unique", beforeCharacterStatus.GetValue(CharacterStatusType.Unique));
 
-            UnityEngine.Analytics.Analytics.CustomEvent(name, evolutionProperties);
+            UnityEngine.Analytics.Analytics.CustomEvent(eventName, evolutionProperties);
 
             if (afterCharacterSO.Stage == CharacterGrowthStage.c40_Seinen)
             {
@@ -377,14 +377,14 @@ namespace naichilab
             }
         }
 
-        private bool SwitchWindow(Windows w1, Windows w2)
+        private bool SwitchWindow(Windows target, Windows fallback)
         {
             var currentWindow = GameManager.Instance.SceneSwitcher.GetCurrentWindow();
 
             //ウインドウ切り替え -> 開く
-            if (currentWindow == null || currentWindow != w1)
+            if (currentWindow == null || currentWindow != target)
             {
-                GameManager.Instance.SceneSwitcher.ChangeWindow(w1);
+                GameManager.Instance.SceneSwitcher.ChangeWindow(target);
                 return true;
             }
             //ウインドウを閉じる場合
@@ -395,7 +395,7 @@ namespace naichilab
             }
             else
             {
-                GameManager.Instance.SceneSwitcher.ChangeWindow(w2);
+                GameManager.Instance.SceneSwitcher.ChangeWindow(fallback);
                 return false;
             }
         }

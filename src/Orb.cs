@@ -95,9 +95,9 @@ namespace naichilab
             // 目標に向かうベクトルを求める
             var v = targetPosition - transform.position;
 
-            var vector3 = v.normalized * targetSpeed;
+            var targetVelocity = v.normalized * targetSpeed;
 
-            rb.AddForce(vector3 * mass * linearDrag / (1f - linearDrag * Time.fixedDeltaTime));
+            rb.AddForce(targetVelocity * mass * linearDrag / (1f - linearDrag * Time.fixedDeltaTime));
         }
     }
 

@@ -171,7 +171,7 @@ namespace naichilab
             bool enableOrbGenerate = false;
             bool enableEventGenerate = false;
             bool enableCharacterVisible = false;
-            bool enableAdsBuddie = true;
+            bool enableBannerAds = true;
             bool enableMessageWindow = true;
 
             //  UIシーンが読み込み済かどうか
@@ -190,7 +190,7 @@ namespace naichilab
                     enableOrbGenerate = false;
                     enableEventGenerate = false;
                     enableCharacterVisible = false;
-                    enableAdsBuddie = false;
+                    enableBannerAds = false;
                     break;
 
                 case Windows.Title:
@@ -200,7 +200,7 @@ namespace naichilab
                     enableOrbGenerate = false;
                     enableEventGenerate = false;
                     enableCharacterVisible = false;
-                    enableAdsBuddie = false;
+                    enableBannerAds = false;
                     break;
 
                 case Windows.Opening:
@@ -210,7 +210,7 @@ namespace naichilab
                     enableOrbGenerate = false;
                     enableEventGenerate = false;
                     enableCharacterVisible = false;
-                    enableAdsBuddie = false;
+                    enableBannerAds = false;
                     break;
 
                 // The only window with orb and event generation and a visible character.
@@ -220,7 +220,7 @@ namespace naichilab
                     enableOrbGenerate = true;
                     enableEventGenerate = true;
                     enableCharacterVisible = true;
-                    enableAdsBuddie = true;
+                    enableBannerAds = true;
                     break;
 
                 case Windows.Debug:
@@ -230,7 +230,7 @@ namespace naichilab
                     enableOrbGenerate = false;
                     enableEventGenerate = false;
                     enableCharacterVisible = false;
-                    enableAdsBuddie = true;
+                    enableBannerAds = true;
                     break;
 
                 case Windows.Evolution:
@@ -240,7 +240,7 @@ namespace naichilab
                     enableOrbGenerate = false;
                     enableEventGenerate = false;
                     enableCharacterVisible = false;
-                    enableAdsBuddie = false;
+                    enableBannerAds = false;
                     break;
 
                 case Windows.Zukan:
@@ -251,7 +251,7 @@ namespace naichilab
                     enableOrbGenerate = false;
                     enableEventGenerate = false;
                     enableCharacterVisible = false;
-                    enableAdsBuddie = true;
+                    enableBannerAds = true;
                     break;
 
                 case Windows.Wakusei:
@@ -262,7 +262,7 @@ namespace naichilab
                     enableOrbGenerate = false;
                     enableEventGenerate = false;
                     enableCharacterVisible = false;
-                    enableAdsBuddie = false;
+                    enableBannerAds = false;
                     break;
 
                 // An unknown window returns after the old window has been unloaded, leaving
@@ -299,7 +299,7 @@ namespace naichilab
             }
 
             // 広告表示切り替え
-            if (enableAdsBuddie)
+            if (enableBannerAds)
             {
                 // Both banner providers follow the same flag; Adfurikun is addressed by banner
                 // index 0.

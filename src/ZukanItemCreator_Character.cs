@@ -21,9 +21,9 @@ namespace naichilab
 		{
 			int completedCount = 0;
 			int allCount = 0;
-			foreach (var type in System.Enum.GetValues(typeof(CharacterId)))
+			foreach (var value in System.Enum.GetValues(typeof(CharacterId)))
 			{
-				var charaId = (CharacterId)type;
+				var charaId = (CharacterId)value;
 				var chara = GameManager.Instance.CharacterScriptableObjectManager.Get(charaId);
 				var found = GameManager.Instance.SaveData.CharacterFound(charaId);
 				if (GameManager.Instance.IsDebugMode && Background_ZukanSceneManager.Instance.Debug_AllOpen)

@@ -24,11 +24,11 @@ namespace naichilab
 		public void Initialize(int messageNo, IEnumerable<string> messages)
 		{
 			this.title.text = string.Format("No. {0}", messageNo);
-			string text = string.Join(Environment.NewLine, messages.ToArray<string>());
-			this.text.text = text;
-			int num = this.CountLines(text);
+			string joinedText = string.Join(Environment.NewLine, messages.ToArray<string>());
+			this.text.text = joinedText;
+			int lineCount = this.CountLines(joinedText);
 			// Each line adds 35 units to a base of 85, so three lines give 85 + 35 × 3 = 190.
-			this.LayoutElement.preferredHeight = 85 + 35 * num;
+			this.LayoutElement.preferredHeight = 85 + 35 * lineCount;
 		}
 
 		/// <summary>
@@ -37,16 +37,16 @@ namespace naichilab
 		/// </summary>
 		private int CountLines(string txt)
 		{
-			int num = 0;
+			int lineCount = 0;
 			using (StringReader stringReader = new StringReader(txt))
 			{
 				while (stringReader.Peek() > -1)
 				{
 					stringReader.ReadLine();
-					num++;
+					lineCount++;
 				}
 			}
-			return num;
+			return lineCount;
 		}
 	}
 }

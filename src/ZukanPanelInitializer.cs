@@ -10,13 +10,13 @@ namespace naichilab
 	{
 		private void Awake()
 		{
-			RectTransform component = GetComponent<RectTransform>();
-			component.localScale = new Vector3(1f, 1f, 1f);
-			component.anchorMin = new Vector2(0f, 0f);
-			component.anchorMax = new Vector2(1f, 1f);
-			component.anchoredPosition = new Vector2(0f, 128f);
-			component.sizeDelta = new Vector2(0f, -200f);
-			component.pivot = new Vector2(0.5f, 0f);
+			RectTransform rectTransform = GetComponent<RectTransform>();
+			rectTransform.localScale = new Vector3(1f, 1f, 1f);
+			rectTransform.anchorMin = new Vector2(0f, 0f);
+			rectTransform.anchorMax = new Vector2(1f, 1f);
+			rectTransform.anchoredPosition = new Vector2(0f, 128f);
+			rectTransform.sizeDelta = new Vector2(0f, -200f);
+			rectTransform.pivot = new Vector2(0.5f, 0f);
 		}
 	}
 }

@@ -52,19 +52,19 @@ namespace naichilab
 			{
 				// Copying i gives each listener its own index. A for loop shares one variable, so
 				// capturing i directly would make every listener see the final count.
-				int tmp = i;
+				int index = i;
 				ZukanTab.ButtonAndPanel buttonAndPanel = this.ButtonAndPanels[i];
 				buttonAndPanel.btnImage = buttonAndPanel.Button.GetComponent<Image>();
 				buttonAndPanel.Button.onClick.AddListener(delegate()
 				{
-					this.OnTabButtonClick(tmp);
+					this.OnTabButtonClick(index);
 				});
 				buttonAndPanel.Panel.anchoredPosition = new Vector2(0f, buttonAndPanel.Panel.anchoredPosition.y);
 				// Every panel needs a ScrollRect below it, or the next line throws. Turning its
 				// object off and on again fires its disable and enable callbacks.
-				ScrollRect componentInChildren = buttonAndPanel.Panel.GetComponentInChildren<ScrollRect>();
-				componentInChildren.gameObject.SetActive(false);
-				componentInChildren.gameObject.SetActive(true);
+				ScrollRect scrollRect = buttonAndPanel.Panel.GetComponentInChildren<ScrollRect>();
+				scrollRect.gameObject.SetActive(false);
+				scrollRect.gameObject.SetActive(true);
 			}
 			this.currentIdx = this.DefaultActivePanelIndex;
 			this.OnTabButtonClick(this.DefaultActivePanelIndex);
