@@ -25,9 +25,9 @@ namespace naichilab
             set { SetTextAreaVisible(value); }
         }
 
-        public int HeaderAreaHeight { get { return 72; } }
+        public int HeaderAreaHeight { get { return Constants.STAGEPANEL_TOP_OFFSET_Y; } }
         public int FooterAreaHeight {
-            get { return 128 + 170 - (TextAreaVisible ? 0 : 170); }
+            get { return 128 + Constants.TEXT_AREA_HEIGHT - (TextAreaVisible ? 0 : Constants.TEXT_AREA_HEIGHT); }
         }
 
         private void SetTextAreaVisible(bool visible)

@@ -17,7 +17,7 @@ namespace naichilab
 		IEnumerator move()
 		{
 			yield return new WaitForEndOfFrame();
-			transform.position = new Vector3(-320, -568 + AdSizeUtil.GetAdMobHeight() + 298);
+			transform.position = new Vector3(-320, -568 + AdSizeUtil.GetAdMobHeight() + Constants.STAGEPANEL_BOTTOM_OFFSET_Y);
 		}
 	}
 }

@@ -17,7 +17,7 @@ namespace Host
     public static partial class SceneBuilders
     {
         /// <summary>World y of the floor line (the background origin) without an ad banner.</summary>
-        private const float Common_FloorLineY = -568 + 298;
+        private const float Common_FloorLineY = -Constants.RESOLUTION_Y / 2 + Constants.STAGEPANEL_BOTTOM_OFFSET_Y;
 
         // A small finger: a tap on an orb's screen position takes that orb, not its neighbours.
         private const float Common_OrbRadius = 16f;
