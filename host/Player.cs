@@ -136,28 +136,28 @@ namespace Host
         /// <summary>Runs one command line and returns what it reports.</summary>
         public string Run(string line)
         {
-            string[] a = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-            Func<int, float> num = i => float.Parse(a[i], CultureInfo.InvariantCulture);
+            string[] words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            Func<int, float> number = i => float.Parse(words[i], CultureInfo.InvariantCulture);
             try
             {
-                switch (a[0])
+                switch (words[0])
                 {
                     case "wait":
-                        Wait(num(1));
+                        Wait(number(1));
                         return null;
                     case "tap":
-                        Tap(num(1), num(2));
+                        Tap(number(1), number(2));
                         return null;
                     case "hold":
-                        a = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                        Hold(num(1), num(2), num(3));
+                        words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                        Hold(number(1), number(2), number(3));
                         return null;
                     case "click":
                         return Click(line.Substring(6).Trim()) ? null : "no usable button " + line.Substring(6).Trim();
                     case "toggle":
                         return Toggle(line.Substring(7).Trim()) ? null : "no usable toggle " + line.Substring(7).Trim();
                     case "type":
-                        return Type(a[1], a.Length > 2 ? a[2] : "") ? null : "no input field " + a[1];
+                        return Type(words[1], words.Length > 2 ? words[2] : "") ? null : "no input field " + words[1];
                     case "pause":
                         Pause(true);
                         return null;
@@ -171,7 +171,7 @@ namespace Host
                         Quit = true;
                         return "bye";
                     default:
-                        return "unknown command " + a[0];
+                        return "unknown command " + words[0];
                 }
             }
             catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentOutOfRangeException)

@@ -32,7 +32,7 @@ namespace Tests
             Player.Wait(9);
         }
 
-        // ------------------------------------------------------------------ one test a job
+        // ------------------------------------------------------------------ evolutions played through
 
         [Fact]
         public void EvolvingPlaysTheSequenceNamesTheNewFormAndOkSpendsTheOrbs()
